@@ -78,7 +78,7 @@ public class G_BaseMode : FSMState<GameFlow>
         {
             // During the boss fight each copper coin makes the first pet that exists attack. The
             // break limits it to one pet per coin.
-            if (GameFlow.Instance.CurrentState == GameFlow.FIGHTING && pb.FightingBoss)
+            if (GameFlow.Instance.CurrentState == (long)GameState.BossMode && pb.FightingBoss)
             {
                 for (int i = 0; i < pb.FollowPets.Length; ++i)
                 {
@@ -175,7 +175,7 @@ public class G_BaseMode : FSMState<GameFlow>
 
         if (invincible)
         {
-            // Organ31 kills even while invincible. Organ5 can still be stomped for a reward, and
+            // Organ31 kills even while invincible. A monster can still be stomped for a reward, and
             // every other trap is just knocked away.
             if (item.InnerData.type == InteractItemType.Organ31)
             {
@@ -185,7 +185,7 @@ public class G_BaseMode : FSMState<GameFlow>
             {
                 PathMoveControl.FlyOff(item.gameObject, false);
             }
-            else if (item.InnerData.type == InteractItemType.Organ5)
+            else if (item.InnerData.type == InteractItemType.InteractItemType_Monster)
             {
                 if (item.touchSide == ScenceInteractItem.TouchSide.Up)
                     OnTreadMonster(item);
@@ -200,7 +200,7 @@ public class G_BaseMode : FSMState<GameFlow>
         }
 
         // Not invincible: any trap type not listed here kills the player.
-        if (item.InnerData.type == InteractItemType.Organ5)
+        if (item.InnerData.type == InteractItemType.InteractItemType_Monster)
         {
             if (item.touchSide == ScenceInteractItem.TouchSide.Up)
                 OnTreadMonster(item);
@@ -339,7 +339,7 @@ public class G_BaseMode : FSMState<GameFlow>
             }
             AudioController.Instance.Play(SoundID.Chain);
         }
-        else if (item.InnerData.type == InteractItemType.Transport)
+        else if (item.InnerData.type == InteractItemType.InteractItemType_Trans)
         {
             // Portals and Dudai do nothing for task progress while the player is in relay or ghost
             // state. Dudai is still destroyed first in that case.
@@ -378,14 +378,14 @@ public class G_BaseMode : FSMState<GameFlow>
             SceneAssetManager.Instance.SceneRootNow = item.sRoot;
             GlobalEvent.Instance.Notify("Enter_New_Scene", item.sRoot.ResName);
         }
-        else if (item.InnerData.type == InteractItemType.Cart)
+        else if (item.InnerData.type == InteractItemType.InteractItemType_Watercart)
         {
             if (item.GetComponent<WatercartControl>())
             {
                 item.GetComponent<WatercartControl>().OnStepCart();
             }
         }
-        else if (item.InnerData.type == InteractItemType.Pool)
+        else if (item.InnerData.type == InteractItemType.InteractItemType_Pond)
         {
             if (item.GetComponent<PondingControl>())
             {
@@ -407,7 +407,7 @@ public class G_BaseMode : FSMState<GameFlow>
             EffectAssetManager.DestroyEffect(o, 1f);
         });
 
-        if (item.InnerData.type == InteractItemType.Magnet)
+        if (item.InnerData.type == InteractItemType.InteractItemType_Magnetize)
         {
             pb.gameObject.AddComponent<MagnetControl>();
             Object.Destroy(item.gameObject);
@@ -415,14 +415,14 @@ public class G_BaseMode : FSMState<GameFlow>
         }
         else if (item.InnerData.type == InteractItemType.RabbitChange)
         {
-            GameFlow.Instance.LocalPlayerStatus = (int)PlayerStatus.Rabbit;
+            GameFlow.Instance.LocalPlayerStatus = (int)PlayerState.eRabbit;
             pb.gameObject.AddComponent<RabbitControl>();
             GlobalEvent.NotifyTaskChanged(TaskData.eTaskConditionType.GetTianSiLang, 1);
             Object.Destroy(item.gameObject);
         }
-        else if (item.InnerData.type == InteractItemType.ShieldGold)
+        else if (item.InnerData.type == InteractItemType.InteractItemType_Shield)
         {
-            pb.gameObject.AddComponent<ShieldControl>().ControlType = InteractItemType.ShieldGold;
+            pb.gameObject.AddComponent<ShieldControl>().ControlType = InteractItemType.InteractItemType_Shield;
             Object.Destroy(item.gameObject);
         }
         else if (item.InnerData.type == InteractItemType.ShieldSilver)
@@ -495,14 +495,14 @@ public class G_BaseMode : FSMState<GameFlow>
     /// </summary>
     public void OutTriggerSomething(ScenceInteractItem item)
     {
-        if (item.InnerData.type == InteractItemType.Cart)
+        if (item.InnerData.type == InteractItemType.InteractItemType_Watercart)
         {
             if (item.GetComponent<WatercartControl>())
             {
                 item.GetComponent<WatercartControl>().OutStepCart();
             }
         }
-        else if (item.InnerData.type == InteractItemType.Pool)
+        else if (item.InnerData.type == InteractItemType.InteractItemType_Pond)
         {
             if (item.GetComponent<PondingControl>())
             {

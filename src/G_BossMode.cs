@@ -34,7 +34,7 @@ public class G_BossMode : G_BaseMode
         #region ENTER
 
         base.Enter(owner);
-        UIManager.Instance.ShowUI(UIType.UI_SplashScreen, true);
+        UIManager.Instance.ShowUI("UI_SplashScreen", true);
 
         // Reset runs after base.Enter has started the transition coroutine. It clears the previous
         // fight's distances and timer before any segment loads.
@@ -63,7 +63,7 @@ public class G_BossMode : G_BaseMode
         SceneAssetManager.Instance.LoadSceneGroup(SceneData.SceneType.EVENT_SCENE, () => 
         {
             OnBegin(owner);
-            UIManager.Instance.CloseUI(UIType.UI_SplashScreen);
+            UIManager.Instance.CloseUI("UI_SplashScreen");
         });
 
         #endregion
@@ -174,9 +174,9 @@ public class G_BossMode : G_BaseMode
     {
         #region exit
         // The splash is shown for a single frame only, then closed.
-        UIManager.Instance.ShowUI(UIType.UI_SplashScreen, false);
+        UIManager.Instance.ShowUI("UI_SplashScreen", false);
 		yield return null;
-		UIManager.Instance.CloseUI(UIType.UI_SplashScreen);
+		UIManager.Instance.CloseUI("UI_SplashScreen");
 		#endregion
     }
 }

@@ -185,7 +185,7 @@ public class G_EndlessMode : G_BaseMode
 		};
 
 		AudioController.Instance.Play(GameCommon.SoundID.bg, true);
-		pb.SetState((long)PlayerState.run);
+		pb.SetState((long)PlayerState.eRun);
 		UIManager.Instance.ShowUI("UI_Main", null);
 		UIManager.Instance.CloseUI("UI_Loading", false);
 		GameStartControl();
@@ -193,11 +193,11 @@ public class G_EndlessMode : G_BaseMode
 		{
 			UnityEngine.Object.Destroy(npc);
 		}
-		// Any tutorial stage other than 0, 101 or 102 hands control straight to the mult state.
+		// Any tutorial stage other than 0, 101 or 102 hands control straight to the GuideMode state.
 		if(SaveDataManager.GuideProgress != 0 && SaveDataManager.GuideProgress != 101 && SaveDataManager.GuideProgress != 102)
 		{
 			UIManager.Instance.CloseUI("UI_Main", false);
-			owner.SetState((long)MainState.mult);
+			owner.SetState((long)GameState.GuideMode);
 		}
 		else
 		{
@@ -286,7 +286,7 @@ public class G_EndlessMode : G_BaseMode
 		};
 
 		AudioController.Instance.Play(GameCommon.SoundID.bg, true);
-		pb.SetState((long)PlayerState.run);
+		pb.SetState((long)PlayerState.eRun);
 	}
 
 	/////////////////////////////////开局/复活////////////////////////////////

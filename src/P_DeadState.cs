@@ -121,7 +121,7 @@ public class P_DeadState : P_BaseState
         {
             Object.Destroy(owner.transform.gameObject.GetComponent<GhostControl>());
         }
-        List<PetBehaviour> pets = (owner.transform.gameObject.GetComponent<PlayerBehaviour>() as PlayerBehaviour).FollowPets;
+        PetBehaviour[] pets = (owner.transform.gameObject.GetComponent<PlayerBehaviour>() as PlayerBehaviour).FollowPets;
         foreach (var pet in pets)
         {
             if (pet == null)
@@ -537,8 +537,8 @@ public class P_DeadState : P_BaseState
         else
         {
             AudioController.Instance.Play(GameCommon.SoundID.SE016, false);
-            (GameFlow.Instance.GetState(GameState.RUN_END) as G_RunEndState).showReward = true;
-            GameFlow.Instance.SetState(GameState.RUN_END);
+            (GameFlow.Instance.GetState((long)GameState.RunEnd) as G_RunEndState).showReward = true;
+            GameFlow.Instance.SetState((long)GameState.RunEnd);
             SaveDataManager.FitRobotRivive = 0;
         }
     }
@@ -617,7 +617,7 @@ public class P_DeadState : P_BaseState
         (RuntimeGlobalValue.FollowCamera as FollowCamera_Normal).ForceSmoothY = false;
         FollowCameraBase.SetCamera_Normal(owner.transform);
         owner.PawnContorl.enablePawnMove = true;
-        owner.gameObject.AddComponent<ShieldControl>().ControlType = GameCommon.InteractItemType.Shield;
+        owner.gameObject.AddComponent<ShieldControl>().ControlType = GameCommon.InteractItemType.InteractItemType_Shield;
         owner.SetState(UnitBehaviour.RUN);
     }
     public static void UpdateCoin(int result)

@@ -26,4 +26,5 @@ public enum PlayerState
 	/// </summary>
 	eMaX,
     eWait,//等待下一条路，路选择状态
+    eRabbit,//兔子变身状态
 }

@@ -29,7 +29,7 @@ public class RelayControl : MonoBehaviour
 		// Resume never sees the player at its spawn point.
 		if (reviveOK)
 		{
-			(GameFlow.Instance.GetState(GameFlow.GameMode.Endless) as G_EndlessMode).Resume(pb);
+			(GameFlow.Instance.GetState((long)GameState.EndlessMode) as G_EndlessMode).Resume(pb);
 			pb.gameObject.AddComponent<ShieldControl>();
 			// Removing this component stops Update from resuming more than once.
 			Destroy(this);

@@ -65,7 +65,8 @@ public class RewardMode_SmallBird : MonoBehaviour
             RewardMode_Shot.Instance.ShotEnd();
             this.StartCoroutine("WaitTime");
         }
-        Object.Destroy(this.gameObject, 4.5f);
+        if (mycollider.name != "role_01_grace")
+            Object.Destroy(this.gameObject, 4.5f);
     }
     IEnumerator WaitTime()
     {

@@ -66,7 +66,7 @@ public class ScenceInteractObjectManager : MonoBehaviour
 	void Update ()
 	{
 		if (!GameFlow.Instance.LocalPlayerObj) return;
-		if (GameFlow.Instance.CurrentState == GameFlow.GameMode.Endless || GameFlow.Instance.CurrentState == GameFlow.GameMode.Wormhole)
+		if (GameFlow.Instance.CurrentState == (long)GameState.EndlessMode || GameFlow.Instance.CurrentState == (long)GameState.TravelMode)
 		{
 			// Only the front of the queue is checked, at most one load per frame, so items must be
 			// queued in increasing z order.
@@ -133,7 +133,7 @@ public class ScenceInteractObjectManager : MonoBehaviour
 		
 		// Missiles, and every item outside endless mode, load at once under the scene root and are
 		// never cleaned up by distance.
-		if (ii.type == InteractItemType.InteractItemType_Missle || GameFlow.Instance.CurrentState != GameFlow.GameMode.Endless)// 导弹直接加，比赛模式全加载
+		if (ii.type == InteractItemType.InteractItemType_Missle || GameFlow.Instance.CurrentState != (long)GameState.EndlessMode)// 导弹直接加，比赛模式全加载
 		{
 			go.transform.parent = sRoot.transform;						
 			item.worldPos = sRoot.transform.TransformPoint(Helper.ToUnityVector3(ii.position));

@@ -19,7 +19,7 @@ public class ShieldControl : MonoBehaviour {
 			// RelayControl, turns on no invincibility or effect and only waits 5 seconds.
 			if (ControlType == InteractItemType.InteractItemType_Shield)
 			{
-				(GameFlow.Instance.GetState(GameFlow.GameMode.Endless) as G_EndlessMode).invincible = true;				
+				(GameFlow.Instance.GetState((long)GameState.EndlessMode) as G_EndlessMode).invincible = true;				
 				EffectAssetManager.CreateEffect("effect_hudun_all", GameFlow.Instance.LocalPlayerObj.transform, (go)=>{effectObj=go;});	
 			}
 			else if (ControlType == InteractItemType.InteractItemType_Dream)
@@ -36,7 +36,7 @@ public class ShieldControl : MonoBehaviour {
 		if (time > existTime)
 		{
 			if (effectObj) Destroy(effectObj);
-			(GameFlow.Instance.GetState(GameFlow.GameMode.Endless) as G_EndlessMode).invincible = false;			
+			(GameFlow.Instance.GetState((long)GameState.EndlessMode) as G_EndlessMode).invincible = false;			
 			Destroy(this);
 		}
 	}

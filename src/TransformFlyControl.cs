@@ -47,9 +47,9 @@ public class TransformFlyControl : MonoBehaviour
 		// The model swap waits 0.2 s so it happens under the effect, which lives for 2.5 s.
 		yield return new WaitForSeconds(0.2f);
 		pb.ChangePlayerModel(playerModel + "_robot");
-		pb.SetState((int)PlayerBehaviourState.PlayerStatus.Flying);
+		pb.SetState((long)PlayerState.eFly);
 		
-		(GameFlow.Instance.GetState(ConstValue.ENDLESS_MODE) as G_EndlessMode).invincible = true;
+		(GameFlow.Instance.GetState((long)GameState.EndlessMode) as G_EndlessMode).invincible = true;
 		
 		Hashtable args = new Hashtable();
 		args.Add("path", flyPoints.ToArray());
@@ -70,8 +70,8 @@ public class TransformFlyControl : MonoBehaviour
 			Object.Destroy(o, 1.0f);
 		});
 		pb.ChangePlayerModel(playerModel);
-		pb.SetState((int)PlayerBehaviourState.PlayerStatus.Running);
-		(GameFlow.Instance.GetState(ConstValue.ENDLESS_MODE) as G_EndlessMode).invincible = false;
+		pb.SetState((long)PlayerState.eRun);
+		(GameFlow.Instance.GetState((long)GameState.EndlessMode) as G_EndlessMode).invincible = false;
 		// The callback runs after the model, state and invincibility are restored, so it sees the
 		// player already running again.
 		if (_callback != null)

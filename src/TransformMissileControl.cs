@@ -63,7 +63,7 @@ public class TransformMissileControl : MonoBehaviour {
 		}
 
 		// The player's death is the only thing in this class that stops the repeating fire.
-		if(GameFlow.Instance.LocalPlayerStatus == (int)PlayerBehaviourState.PlayerStatus.Dead){
+		if(GameFlow.Instance.LocalPlayerStatus == (int)PlayerState.eDead){
 			Destroy(this);
 		}
 	}

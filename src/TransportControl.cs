@@ -55,10 +55,10 @@ public class TransportControl : MonoBehaviour {
 		
 		
 		if(bossMode){
-			GameFlow.Instance.SetState(ConstValue.BOSS_1_MODE);
+			GameFlow.Instance.SetState((long)GameState.BossMode);
 			AudioController.Instance.Play(SoundID.SKILL_TRY);
 		}else{
-			GameFlow.Instance.SetState(ConstValue.MAZE_RUN_MODE);
+			GameFlow.Instance.SetState((long)GameState.TravelMode);
 			AudioController.Instance.Play(SoundID.SKILL_TRY);
 		}
 		Destroy(gameObject);

@@ -18,9 +18,9 @@ public class UIManager : MonoBehaviour {
 	
 	#region UI事件系统
 	/// <summary>
-	/// One multicast delegate per event type, with indexes running from 1 to Max - 1.
+	/// One multicast delegate per event type, with indexes running from 1 to UIEventTypeCount - 1.
 	/// </summary>
-	public static Action<UIEventType, object>[] AllUIEventHandlerList = new Action<UIEventType, object>[(int)UIEventType.Max];
+	public static Action<UIEventType, object>[] AllUIEventHandlerList = new Action<UIEventType, object>[(int)UIEventType.UIEventTypeCount];
 	#endregion
 	
 
@@ -29,7 +29,7 @@ public class UIManager : MonoBehaviour {
 		Instance = this;
 		
 		// Clears all handlers when a new manager wakes, dropping those registered earlier.
-		for(int i=0; i<(int)UIEventType.Max; ++i)
+		for(int i=0; i<(int)UIEventType.UIEventTypeCount; ++i)
 		{
 			AllUIEventHandlerList[i] = null;
 		}
@@ -208,8 +208,8 @@ public class UIManager : MonoBehaviour {
 
     public static void RegisterUIEventHander(UIEventType teventType, Action<UIEventType, object> hander)
     {
-        // None, Max and values above Max are ignored, so the array index stays in bounds.
-        if (teventType == UIEventType.None || teventType >= UIEventType.Max) return;
+        // Unknown, UIEventTypeCount and values above it are ignored, so the array index stays in bounds.
+        if (teventType == UIEventType.Unknown || teventType >= UIEventType.UIEventTypeCount) return;
 
         int ieventType = (int)teventType;
 
@@ -230,7 +230,7 @@ public class UIManager : MonoBehaviour {
 
     public static void UnregisterUIEventHander(UIEventType teventType, Action<UIEventType, object> hander)
     {
-        if (teventType == UIEventType.None || teventType >= UIEventType.Max) return;
+        if (teventType == UIEventType.Unknown || teventType >= UIEventType.UIEventTypeCount) return;
 
         int ieventType = (int)teventType;
 
@@ -243,7 +243,7 @@ public class UIManager : MonoBehaviour {
 
     public static void UIEventNotify(UIEventType teventType, object param)
     {
-        if (teventType == UIEventType.None || teventType >= UIEventType.Max) return;
+        if (teventType == UIEventType.Unknown || teventType >= UIEventType.UIEventTypeCount) return;
 
         int ieventType = (int)teventType;
 

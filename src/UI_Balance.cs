@@ -48,7 +48,7 @@ public class UI_Balance : UIBase
     }
     protected override void OnHide()
     {
-        GameFlow.Instance.SetState((long)E_State.ENTER_MENU);
+        GameFlow.Instance.SetState((long)GameState.Start);
         _parameterExtend = null;
         // Reports the last digit of the displayed score, e.g. "1234" gives 4. An empty label makes
         // Substring throw.

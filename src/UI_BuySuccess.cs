@@ -35,6 +35,8 @@ public class UI_BuySuccess : UIBase
         base.OnClickEventEntry(clickedObj);
         if (clickedObj.name == "UI_BuySucRightBtn")
         {//点击领（购）取按钮
+            // Confirming always closes UI_Gift as well, before the close below offers the next gift.
+            UIManager.Instance.CloseUI("UI_Gift", false);
             // An outfit-set purchase also fires the level-up event before closing.
             if (UI_SelFit.PayFlag == (int)UI_SelFit.eGiftFlag.taoZhuang)
             {
@@ -48,8 +50,6 @@ public class UI_BuySuccess : UIBase
                 UIManager.UIEventNotify(UIEventType.UpdataCoinData, true);
                 UIManager.Instance.CloseUI("UI_BuySuccess", false);
             }
-            // Confirming always closes UI_Gift as well.
-            UIManager.Instance.CloseUI("UI_Gift", false);
         }
     }
 

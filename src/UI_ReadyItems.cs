@@ -71,7 +71,7 @@ public class UI_ReadyItems : UIBase
             {
                 if (GameFlow.Pay(1, int.Parse(ProPrice.text),1))
                 {
-                    if (thisProtype == "RadomPro")
+                    if (thisProtype == "RandomPro")
                     {
                         int RandomWeight = Random.Range(1, 100);
                         SaveDataManager.RandomProp++;
@@ -104,7 +104,7 @@ public class UI_ReadyItems : UIBase
     public void UpdateProData()
     {
         Debuger.Log("更新各个道具数量数据" + thisProtype);
-        if (thisProtype == "RadomPro")
+        if (thisProtype == "RandomPro")
         {
         }
         else if (thisProtype == "ProtectionPro")

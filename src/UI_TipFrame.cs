@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// 确认框（是/否）。有回调时由调用方决定何时关闭；没有回调时按任一按钮关闭。
+/// </summary>
+public class UI_TipFrame : UIBase
+{
+    public UILabel Title;
+    public UILabel Message;
+
+    private Action<bool> _callback;
+
+    public static void ShowTip(string title, string message, Action<bool> callback = null)
+    {
+        Dictionary<string, object> dic = new Dictionary<string, object>();
+        dic["title"] = title;
+        dic["message"] = message;
+        dic["callback"] = callback;
+        UIManager.Instance.ShowUI("UI_TipFrame", dic);
+    }
+
+    protected override void OnShow()
+    {
+        base.OnShow();
+        Dictionary<string, object> dic = (Dictionary<string, object>)_parameterExtend;
+        Title.text = (string)dic["title"];
+        Message.text = (string)dic["message"];
+        _callback = (Action<bool>)dic["callback"];
+    }
+
+    public override void OnClickEventEntry(GameObject clickedObj)
+    {
+        if (clickedObj.name == "UI_TipFrame_Yes" || clickedObj.name == "UI_TipFrame_No")
+        {
+            if (_callback != null)
+            {
+                _callback(clickedObj.name == "UI_TipFrame_Yes");
+            }
+            else
+            {
+                Hide();
+            }
+        }
+    }
+}
