@@ -77,6 +77,7 @@ public class GameFlow : MonoBehaviour
 
     /// <summary>
     /// payType 1 = coins, 2 = diamonds. Returns false, and with tip 1 tells the player, when short.
+    /// A spend refreshes the coin bar (UpdataCoinData).
     /// </summary>
     public static bool Pay(int payType, int amount, int tip)
     {
@@ -85,6 +86,7 @@ public class GameFlow : MonoBehaviour
             if (SaveDataManager.CoinCount >= amount)
             {
                 SaveDataManager.CoinCount -= amount;
+                UIManager.UIEventNotify(UIEventType.UpdataCoinData, true);
                 return true;
             }
             if (tip == 1)
@@ -95,6 +97,7 @@ public class GameFlow : MonoBehaviour
             if (SaveDataManager.DiamondCount >= amount)
             {
                 SaveDataManager.DiamondCount -= amount;
+                UIManager.UIEventNotify(UIEventType.UpdataCoinData, true);
                 return true;
             }
             if (tip == 1)

@@ -14,13 +14,13 @@ public class P_JumpState : P_BaseState
     {
         base.Enter(owner);
         owner.JumpingFlag++;
-        owner.PawnContorl.fallSpeed = this.jumpSpeed;
+        owner.PawnContorl.fallSpeed = -this.jumpSpeed;
         owner.AnimStats.JumpAnimation();
     }
     public override void Run(UnitBehaviour owner)
     {
         base.Run(owner);
-        if (owner.PawnContorl.isGrounded && owner.PawnContorl.fallSpeed <= 0)
+        if (owner.PawnContorl.isGrounded && owner.PawnContorl.fallSpeed >= 0)
             owner.SetState(UnitBehaviour.RUN);
     }
 }

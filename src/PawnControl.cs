@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Moves the unit through its CharacterController: moveSpeed along movingDir (turned by the facing
-/// set with SetRotation) plus the vertical speed fallSpeed, which gravity pulls down. OnMoveDelta
+/// set with SetRotation) plus the falling speed fallSpeed (down is positive), which gravity raises. OnMoveDelta
 /// gets each frame's movement.
 /// </summary>
 public class PawnControl : MonoBehaviour
@@ -10,7 +10,7 @@ public class PawnControl : MonoBehaviour
     public float moveSpeed = 3f;
     public Vector3 movingDir = Vector3.forward;
     public float gravity = 19.6f;
-    public float fallSpeed = 0;     //竖直速度, 向上为正
+    public float fallSpeed = 0;     //下落速度, 向下为正
     public bool useGravity = true;
     public bool enablePawnMove = false;     //开跑(Reset)或复活时打开
     public bool isGrounded = false;
@@ -32,18 +32,18 @@ public class PawnControl : MonoBehaviour
 
         float dt = Time.deltaTime;
         if (useGravity)
-            fallSpeed -= gravity * dt;
+            fallSpeed += gravity * dt;
 
         double r = yaw * System.Math.PI / 180;
         float c = (float)System.Math.Cos(r);
         float s = (float)System.Math.Sin(r);
         Vector3 dir = new Vector3(movingDir.x * c + movingDir.z * s, movingDir.y, movingDir.z * c - movingDir.x * s);
-        Vector3 delta = dir * (moveSpeed * dt) + Vector3.up * (fallSpeed * dt);
+        Vector3 delta = dir * (moveSpeed * dt) + Vector3.down * (fallSpeed * dt);
 
         Vector3 before = transform.position;
         controller.Move(delta);
         isGrounded = controller.isGrounded;
-        if (isGrounded && useGravity && fallSpeed < 0)
+        if (isGrounded && useGravity && fallSpeed > 0)
             fallSpeed = 0;
 
         if (OnMoveDelta != null)

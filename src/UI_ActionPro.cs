@@ -97,8 +97,9 @@ public class UI_ActionPro : UIBase
             slider[i].value=1;
         }
         // Each tick takes 0.01 off every slider. Going from 1 down to 0.05 takes 95 ticks, about
-        // 6.65 seconds at 0.07 s each.
-        InvokeRepeating("ProProgress", 0, 0.07f);
+        // 6.65 seconds at 0.07 s each. An offer closed at once above starts no countdown.
+        if (IsShowing)
+            InvokeRepeating("ProProgress", 0, 0.07f);
 
     }
     public static void ShowPro(string type, System.Action<string> callback = null)

@@ -78,8 +78,8 @@ public class UI_Cartoon : UIBase
            
             playType = ReturnType();
             // The first tap plays the panel's animation. The second tap snaps it to its end state
-            // and resets the tap count.
-            if (clickCount == 1)
+            // and resets the tap count. Past the last page any tap goes to PlayTween, which closes.
+            if (clickCount == 1 || currentCartoon == Cartoons.Length)
             {
                 StartCoroutine("PlayTween");
                 

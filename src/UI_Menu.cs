@@ -8,6 +8,8 @@ public class UI_Menu : UIBase
 {
     public GameObject LoginTip;
 
+    private int giftRoleId;
+
     protected override void OnShow()
     {
         base.OnShow();
@@ -26,8 +28,29 @@ public class UI_Menu : UIBase
         case "UI_Menu_Login": UIManager.Instance.ShowUI("UI_DailyLogIn"); break;
         case "UI_Menu_Buy": UIManager.Instance.ShowUI("UI_Buy"); break;
         case "UI_Menu_Story": UIManager.Instance.ShowUI("UI_Cartoon"); break;
-        case "UI_Menu_Gift": UI_RoleGift.Show(2); break;
+        case "UI_Menu_Gift": ShowRoleGift(); break;
         }
+    }
+
+    /// <summary>
+    /// 礼包卖还没解锁的角色 2 或 3；都已解锁时不弹。
+    /// </summary>
+    void ShowRoleGift()
+    {
+        giftRoleId = SaveDataManager.getRoleLevel(2) <= 0 ? 2 : 3;
+        if (SaveDataManager.getRoleLevel(giftRoleId) <= 0)
+            UI_RoleGift.Show(giftRoleId, OnRoleGift);
+    }
+
+    /// <summary>
+    /// 有回调时由这里关礼包；购买走计费，结果交给 UpdateRole。角色礼包的计费点排在礼包(8-13)之后：14 为角色2，15 为角色3。
+    /// </summary>
+    void OnRoleGift(bool buy)
+    {
+        UI_RoleGift gift = (UI_RoleGift)UIManager.Instance.GetUI("UI_RoleGift");
+        UIManager.Instance.CloseUI("UI_RoleGift");
+        if (buy)
+            JavaCommunication.Instance.Purchase(12 + giftRoleId, gift.UpdateRole);
     }
 
     void OpenScreen(string name)
