@@ -10,15 +10,20 @@ public class UI_TipFrame : UIBase
     public UILabel Title;
     public UILabel Message;
 
-    private Action<bool> _callback;
+    protected Action<bool> _callback;
 
     public static void ShowTip(string title, string message, Action<bool> callback = null)
+    {
+        Open("UI_TipFrame", title, message, callback);
+    }
+
+    protected static void Open(string window, string title, string message, Action<bool> callback)
     {
         Dictionary<string, object> dic = new Dictionary<string, object>();
         dic["title"] = title;
         dic["message"] = message;
         dic["callback"] = callback;
-        UIManager.Instance.ShowUI("UI_TipFrame", dic);
+        UIManager.Instance.ShowUI(window, dic);
     }
 
     protected override void OnShow()

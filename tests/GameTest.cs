@@ -80,6 +80,17 @@ public abstract class GameTest : IDisposable
         Assert.True(WaitFor(() => Player != null && Player.CurrentState == (long)global::PlayerState.eRun, 5));
     }
 
+    /// <summary>Answers no to every revive and gift offer until the results screen shows.</summary>
+    protected static void DeclineToResults()
+    {
+        Assert.True(WaitFor(() =>
+        {
+            if (Showing("UI_TipFrame")) Click("UI_TipFrame_No");
+            if (Showing("UI_Gift")) Click("UI_Gift_Close");
+            return Showing("UI_Balance");
+        }, 15));
+    }
+
     /// <summary>Runs frames until the condition holds; false if it did not within the time.</summary>
     protected static bool WaitFor(Func<bool> condition, float seconds)
     {

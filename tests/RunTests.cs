@@ -35,17 +35,6 @@ public class RunTests : GameTest
         Assert.True(WaitFor(() => Is(PS.eDead), 1));
     }
 
-    /// <summary>Answers no to every revive and gift offer until the results screen shows.</summary>
-    static void DeclineToResults()
-    {
-        Assert.True(WaitFor(() =>
-        {
-            if (Showing("UI_TipFrame")) Click("UI_TipFrame_No");
-            if (Showing("UI_Gift")) Click("UI_Gift_Close");
-            return Showing("UI_Balance");
-        }, 10));
-    }
-
     [Fact]
     public void GoStartsAnEndlessRunThatStreamsSegmentsAndShowsTheDistance()
     {

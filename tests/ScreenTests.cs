@@ -226,12 +226,7 @@ public class ScreenTests : GameTest
         StartRun();
         Host.Wait(8);
         ScenceInteractObjectManager.Instance.CreatItem(InteractItemType.Organ31, Player.transform.position + new Vector3(0, 0, 2));
-        Assert.True(WaitFor(() =>
-        {
-            if (Showing("UI_TipFrame")) Click("UI_TipFrame_No");
-            if (Showing("UI_Gift")) Click("UI_Gift_Close");
-            return Showing("UI_Balance");
-        }, 15));
+        DeclineToResults();
     }
 
     [Fact]
