@@ -96,7 +96,7 @@ public class UI_SelRole : UIBase
             CurrentDurationSlider.GetComponent<UISlider>().value = ratio;
             value = 3 + (level - 1) * 0.2;
             SaveDataManager.SetRoleIDDuration(1, (float)value);
-            CurrentDurationSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = value.ToString() + "S";
+            CurrentDurationSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = value.ToString("G15") + "S";
             if (level < LevlUpper)
             {
                 CurrentDurationSlider.transform.FindChild("AddLabel").GetComponent<UILabel>().text = "+0.2S";
@@ -152,7 +152,7 @@ public class UI_SelRole : UIBase
             CurrentDurationSlider.GetComponent<UISlider>().value = ratio;
             value = 4 + (level - 1) * 0.2;
             SaveDataManager.SetRoleIDDuration(2, (float)value);
-            CurrentDurationSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = value.ToString() + "S";
+            CurrentDurationSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = value.ToString("G15") + "S";
             if (level < LevlUpper)
             {
                 CurrentDurationSlider.transform.FindChild("AddLabel").GetComponent<UILabel>().text = "+0.2S";
@@ -211,7 +211,7 @@ public class UI_SelRole : UIBase
             CurrentDurationSlider.GetComponent<UISlider>().value = ratio;
             value = 5 + (level - 1) * 0.3;
             SaveDataManager.SetRoleIDDuration(3, (float)value);
-            CurrentDurationSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = value.ToString() + "S";
+            CurrentDurationSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = value.ToString("G15") + "S";
 
             if (level < LevlUpper)
             {

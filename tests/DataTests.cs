@@ -97,6 +97,7 @@ public class DataTests : GameTest
         SaveDataManager.setRoleLevel(1, 29);
         Click("UI_Menu_Role");
         Assert.Equal("70", Text("UI_SelRole/LevelCoin"));
+        Assert.Equal("8.6S +0.2S", Stat("Duration"));
         Assert.Equal("UI_Menu_Diamond", Get<UISprite>("UI_SelRole/RoleLvUpTpye").spriteName);
 
         // 20 diamonds are too few: the purchase offer, answered unpaid, and no level
