@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using GameCommon;
 
@@ -14,22 +13,20 @@ public class GameFlow : MonoBehaviour
     public int LocalPlayerStatus = 0;   //当前玩家的PlayerState
     public TurnData OneTurnData = new TurnData();
 
-    private Dictionary<long, FSMState<GameFlow>> states = new Dictionary<long, FSMState<GameFlow>>();
-    private FSMState<GameFlow> state = null;
-    private long currentState = -1;
+    private FSMachine<GameFlow> fsm = new FSMachine<GameFlow>(-1);
     public long CurrentState
     {
-        get { return currentState; }
+        get { return fsm.CurrentState; }
     }
 
     void Awake()
     {
         Instance = this;
-        AddState(new FSMState<GameFlow>((long)GameState.Start));
-        AddState(new G_RunReadyState((long)GameState.RunReady));
-        AddState(new G_EndlessMode((long)GameState.EndlessMode));
-        AddState(new G_RunEndState((long)GameState.RunEnd));
-        AddState(new G_BossMode((long)GameState.BossMode));
+        fsm.Add(new FSMState<GameFlow>((long)GameState.Start));
+        fsm.Add(new G_RunReadyState((long)GameState.RunReady));
+        fsm.Add(new G_EndlessMode((long)GameState.EndlessMode));
+        fsm.Add(new G_RunEndState((long)GameState.RunEnd));
+        fsm.Add(new G_BossMode((long)GameState.BossMode));
     }
 
     void Start()
@@ -41,20 +38,12 @@ public class GameFlow : MonoBehaviour
 
     void Update()
     {
-        if (state != null)
-            state.Run(this);
-    }
-
-    void AddState(FSMState<GameFlow> s)
-    {
-        states[s.ID] = s;
+        fsm.Run(this);
     }
 
     public FSMState<GameFlow> GetState(long id)
     {
-        FSMState<GameFlow> s = null;
-        states.TryGetValue(id, out s);
-        return s;
+        return fsm.Get(id);
     }
 
     /// <summary>
@@ -62,17 +51,8 @@ public class GameFlow : MonoBehaviour
     /// </summary>
     public void SetState(long id)
     {
-        FSMState<GameFlow> next = GetState(id);
-        if (next == null)
-        {
+        if (!fsm.Set(this, id))
             Debuger.Log("GameFlow: no state " + (GameState)id);
-            return;
-        }
-        if (state != null)
-            state.Exit(this);
-        state = next;
-        currentState = id;
-        state.Enter(this);
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -12,16 +11,14 @@ public class UnitBehaviour : MonoBehaviour
 
     public int JumpingFlag = 0;
 
-    private Dictionary<long, FSMState<UnitBehaviour>> states = new Dictionary<long, FSMState<UnitBehaviour>>();
-    private FSMState<UnitBehaviour> state = null;
     // 开跑前站立, 还没有状态对象
-    private long currentState = (long)PlayerState.eStand;
+    private FSMachine<UnitBehaviour> fsm = new FSMachine<UnitBehaviour>((long)PlayerState.eStand);
     private PawnControl pawn = null;
     private PlayerAnimationController anim = null;
 
     public long CurrentState
     {
-        get { return currentState; }
+        get { return fsm.CurrentState; }
     }
 
     public PawnControl PawnContorl
@@ -44,36 +41,28 @@ public class UnitBehaviour : MonoBehaviour
 
     void Awake()
     {
-        AddState(new P_RunState(RUN));
-        AddState(new P_JumpState((long)PlayerState.eJump_1, 7f));
-        AddState(new P_JumpState((long)PlayerState.eJump_2, 10f));
-        AddState(new P_JumpFlyState((long)PlayerState.eJumpFly));
-        AddState(new P_FallState(FALL));
-        AddState(new P_FallForceState((long)PlayerState.eFallForce));
-        AddState(new P_FlyState((long)PlayerState.eFly));
-        AddState(new P_MoveToState((long)PlayerState.eMoveTo));
-        AddState(new P_TravelTimeState((long)PlayerState.eTimetravel));
-        AddState(new P_DeadState((long)PlayerState.eDead));
-        AddState(new P_ChainingState((long)PlayerState.eChaining));
-        AddState(new P_ClimbingWallState((long)PlayerState.eClimbingWall));
+        fsm.Add(new P_RunState(RUN));
+        fsm.Add(new P_JumpState((long)PlayerState.eJump_1, 7f));
+        fsm.Add(new P_JumpState((long)PlayerState.eJump_2, 10f));
+        fsm.Add(new P_JumpFlyState((long)PlayerState.eJumpFly));
+        fsm.Add(new P_FallState(FALL));
+        fsm.Add(new P_FallForceState((long)PlayerState.eFallForce));
+        fsm.Add(new P_FlyState((long)PlayerState.eFly));
+        fsm.Add(new P_MoveToState((long)PlayerState.eMoveTo));
+        fsm.Add(new P_TravelTimeState((long)PlayerState.eTimetravel));
+        fsm.Add(new P_DeadState((long)PlayerState.eDead));
+        fsm.Add(new P_ChainingState((long)PlayerState.eChaining));
+        fsm.Add(new P_ClimbingWallState((long)PlayerState.eClimbingWall));
     }
 
     void Update()
     {
-        if (state != null)
-            state.Run(this);
-    }
-
-    void AddState(FSMState<UnitBehaviour> s)
-    {
-        states[s.ID] = s;
+        fsm.Run(this);
     }
 
     public FSMState<UnitBehaviour> GetState(long id)
     {
-        FSMState<UnitBehaviour> s = null;
-        states.TryGetValue(id, out s);
-        return s;
+        return fsm.Get(id);
     }
 
     /// <summary>
@@ -81,16 +70,7 @@ public class UnitBehaviour : MonoBehaviour
     /// </summary>
     public virtual void SetState(long id)
     {
-        FSMState<UnitBehaviour> next = GetState(id);
-        if (next == null)
-        {
+        if (!fsm.Set(this, id))
             Debuger.Log("UnitBehaviour: no state " + (PlayerState)id);
-            return;
-        }
-        if (state != null)
-            state.Exit(this);
-        state = next;
-        currentState = id;
-        state.Enter(this);
     }
 }
