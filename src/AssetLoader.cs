@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 资源加载：界面预设在 Resources/UI 下，以窗体名为路径。
+/// Asset loading: window prefabs lie under Resources/UI, with the window name as the path.
 /// </summary>
 public class AssetLoader
 {
@@ -22,7 +22,8 @@ public class AssetLoader
     }
 
     /// <summary>
-    /// 实例化模型并挂到 parent 下；keepModelTransform 为 false 时本地位置、旋转归零，缩放为 1。
+    /// Instantiates the model under parent; without keepModelTransform its local position and rotation are
+    /// zeroed and its scale set to 1.
     /// </summary>
     public static GameObject AttachObject(GameObject model, GameObject parent, bool keepModelTransform)
     {

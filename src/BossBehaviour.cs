@@ -7,18 +7,12 @@ public class BossBehaviour : MonoBehaviour
 {
     public enum eBossState
     {
-        Idle,
         Fight,
         Death,
     }
 
-    public eBossState State = eBossState.Idle;
+    public eBossState State = eBossState.Fight;
     public int hp = 5;
-
-    void Start()
-    {
-        State = eBossState.Fight;
-    }
 
     public void Hurt(int damage)
     {

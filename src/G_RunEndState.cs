@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// End of a run. With showReward the coins are banked, the high score kept and UI_Balance shown;
-/// the player, pets, segments and level objects are always removed.
+/// End of a run. With showReward the coins are banked (the coin bar refreshed), the high score kept
+/// and UI_Balance shown; the player, pets, segments and level objects are always removed.
 /// </summary>
 public class G_RunEndState : FSMState<GameFlow>
 {
@@ -23,6 +23,7 @@ public class G_RunEndState : FSMState<GameFlow>
             showReward = false;
             TurnData data = owner.OneTurnData;
             SaveDataManager.CoinCount += data.coins;
+            UIManager.UIEventNotify(UIEventType.UpdataCoinData, true);
             if (data.score > SaveDataManager.HighScore)
                 SaveDataManager.HighScore = data.score;
 

@@ -33,7 +33,6 @@ public class GameFlow : MonoBehaviour
     {
         SetState((long)GameState.Start);
         UIManager.Instance.ShowUI("UI_Menu");
-        UIManager.Instance.ShowUI("UI_Coin");
     }
 
     void Update()

@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// 与平台 SDK 的桥：计费走 PaymentSdk，统计打点走 AnalyticsSdk。
+/// Bridge to the platform SDKs: billing through PaymentSdk, analytics events through AnalyticsSdk.
 /// </summary>
 public class JavaCommunication
 {
@@ -22,7 +22,7 @@ public class JavaCommunication
     }
 
     /// <summary>
-    /// 购买计费点 index，结果交给 onResult：0 为支付成功，其他为失败。
+    /// Buys billing point index and hands the result to onResult: 0 is paid, anything else failed.
     /// </summary>
     public void Purchase(int index, Action<int> onResult)
     {

@@ -32,9 +32,11 @@ public class PlayerBehaviour : UnitBehaviour
         GameFlow.Instance.LocalPlayerStatus = (int)CurrentState;
     }
 
+    /// <summary>
+    /// The points reach the run through ShowPoints (UI_Main adds them), as a stomp's do.
+    /// </summary>
     public void EatCoin(ScenceInteractItem item, int points)
     {
-        GameFlow.Instance.OneTurnData.score += points;
         UIManager.UIEventNotify(UIEventType.ShowPoints, points);
     }
 

@@ -36,7 +36,7 @@ public static class SaveDataManager
     public static int IshasGraceClo { get { return Get(); } set { Set(value); } }
     public static int IshasJoeClo { get { return Get(); } set { Set(value); } }
     public static int CurrentRideID { get { return Get(1); } set { Set(value); } }
-    public static int CurrentChoseButton { get { return Get(1); } set { Set(value); } }
+    public static int CurrentChoseButton { get { return Get(1); } }
     public static int FitRobotRivive { get { return Get(); } set { Set(value); } }
 
     /// <summary>
@@ -91,7 +91,15 @@ public static class SaveDataManager
     // 每日登录
     public static int RewarDays { get { return Get(1); } set { Set(value); } }
     public static int ContinuousLogin { get { return Get(); } set { Set(value); } }
-    public static string EverydayLogBtn { get { return GetStr("UI_EveryDayLogin_RewardBtn"); } set { PlayerPrefs.SetString("EverydayLogBtn", value); } }
+
+    /// <summary>
+    /// The name UI_DailyLogIn gives its claim button: the one its click takes while today's reward
+    /// is unclaimed, the received sprite's once it is claimed.
+    /// </summary>
+    public static string EverydayLogBtn
+    {
+        get { return IsRecReward == 0 ? "UI_EveryDayLogin_RewardBtn" : "UI_EveryDayLogin_Rec"; }
+    }
 
     /// <summary>
     /// 1 once today's reward is claimed. The claim's date is kept, and on a later calendar day
@@ -115,18 +123,18 @@ public static class SaveDataManager
     // 礼包
     public static int Gift_Beginner_Status { get { return Get(); } set { Set(value); } }
     public static int Gift_Fit_Status { get { return Get(); } set { Set(value); } }
-    public static int Gift_Super_Status { get { return Get(); } set { Set(value); } }
-    public static int Gift_SuperValue_Status { get { return Get(); } set { Set(value); } }
+    public static int Gift_Super_Status { get { return Get(); } }
+    public static int Gift_SuperValue_Status { get { return Get(); } }
 
     // 引导与其他
     public static int ClickGoTimes { get { return Get(); } set { Set(value); } }
     public static string CurrentPos { get { return GetStr("-127,-82"); } set { PlayerPrefs.SetString("CurrentPos", value); } }
     public static int IsFirstGame { get { return Get(); } set { Set(value); } }
     public static int GuideProgress { get { return Get(); } set { Set(value); } }
-    public static int Guide_TouchFinish { get { return Get(); } set { Set(value); } }
+    public static int Guide_TouchFinish { get { return Get(); } }
     public static int Guide_TaskProgress { get { return Get(); } set { Set(value); } }
     public static int FingerGuide_Task { get { return Get(); } set { Set(value); } }
-    public static int TigerMoveType { get { return Get(); } set { Set(value); } }
+    public static int TigerMoveType { get { return Get(); } }
     public static int TigerMoveForwardFinish { get { return Get(); } set { Set(value); } }
     public static int TigerMoveBackFinish { get { return Get(); } set { Set(value); } }
     public static int TigerPurifyFinish { get { return Get(); } set { Set(value); } }

@@ -18,8 +18,8 @@ public class UI_DailyLogIn : UIBase
             // RewarDays is 1-based, so array slots are indexed with minus one.
             Curdays[SaveDataManager.RewarDays - 1].active = false;
             Recdays[SaveDataManager.RewarDays - 1].active = true;
-            // An IsRecReward of 0 means today's reward is unclaimed. Rewards are granted, and the
-            // day below advances, only then.
+            // An IsRecReward of 0 means today's reward is unclaimed. Rewards are granted only
+            // then, but the day below still advances.
             if (SaveDataManager.IsRecReward == 0)
             {
                 SaveDataManager.ContinuousLogin++;
@@ -71,8 +71,7 @@ public class UI_DailyLogIn : UIBase
             }
             UIManager.UIEventNotify(UIEventType.UpdataCoinData, true);
             // After day 7 the count wraps back to 1: 7 becomes 8, which becomes 1.
-            if (SaveDataManager.IsRecReward == 0)
-                SaveDataManager.RewarDays++;
+            SaveDataManager.RewarDays++;
             if (SaveDataManager.RewarDays > 7)
             {
                 SaveDataManager.RewarDays = 1;

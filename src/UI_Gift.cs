@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 礼包弹窗。关闭时回调 onClosed，参数为是否购买成功。
+/// Gift offer window. On close it calls onClosed with whether the purchase succeeded.
 /// </summary>
 public class UI_Gift : UIBase
 {

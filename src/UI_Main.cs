@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 跑酷中的主界面：距离、分数和技能按钮。技能按钮的图片带 ButtonCDControl。
+/// The run's HUD: distance, points and the skill button. The button's sprite carries ButtonCDControl.
 /// </summary>
 public class UI_Main : UIBase
 {
@@ -14,6 +14,7 @@ public class UI_Main : UIBase
         base.Init();
         UIManager.RegisterUIEventHander(UIEventType.ShowDisctance, OnEvent);
         UIManager.RegisterUIEventHander(UIEventType.ShowPoints, OnEvent);
+        UIManager.RegisterUIEventHander(UIEventType.ShowSkillTransform, OnEvent);
         UIManager.RegisterUIEventHander(UIEventType.StartCDProgress, OnEvent);
         UIManager.RegisterUIEventHander(UIEventType.StopCDProgress, OnEvent);
         UIManager.RegisterUIEventHander(UIEventType.DisableMainSkill, OnEvent);
@@ -23,6 +24,7 @@ public class UI_Main : UIBase
     {
         UIManager.UnregisterUIEventHander(UIEventType.ShowDisctance, OnEvent);
         UIManager.UnregisterUIEventHander(UIEventType.ShowPoints, OnEvent);
+        UIManager.UnregisterUIEventHander(UIEventType.ShowSkillTransform, OnEvent);
         UIManager.UnregisterUIEventHander(UIEventType.StartCDProgress, OnEvent);
         UIManager.UnregisterUIEventHander(UIEventType.StopCDProgress, OnEvent);
         UIManager.UnregisterUIEventHander(UIEventType.DisableMainSkill, OnEvent);
@@ -37,26 +39,35 @@ public class UI_Main : UIBase
         NGUITools.SetActive(SkillBtn.gameObject, true);
     }
 
+    /// <summary>
+    /// ShowPoints carries the points of a pickup or a stomp: they are added to the run here, once.
+    /// A relay's new role (ShowSkillTransform) brings the skill button back.
+    /// </summary>
     void OnEvent(UIEventType eventType, object param)
     {
         switch (eventType)
         {
-        case UIEventType.ShowDisctance:
-            Distance.text = ((int)System.Convert.ToSingle(param)).ToString();
-            break;
-        case UIEventType.ShowPoints:
-            Points.text = GameFlow.Instance.OneTurnData.score.ToString();
-            break;
-        case UIEventType.StartCDProgress:
-            NGUITools.SetActive(SkillBtn.gameObject, true);
-            break;
-        case UIEventType.StopCDProgress:
-        case UIEventType.DisableMainSkill:
-            NGUITools.SetActive(SkillBtn.gameObject, false);
-            break;
+            case UIEventType.ShowDisctance:
+                Distance.text = ((int)System.Convert.ToSingle(param)).ToString();
+                break;
+            case UIEventType.ShowPoints:
+                GameFlow.Instance.OneTurnData.score += (int)param;
+                Points.text = GameFlow.Instance.OneTurnData.score.ToString();
+                break;
+            case UIEventType.ShowSkillTransform:
+            case UIEventType.StartCDProgress:
+                NGUITools.SetActive(SkillBtn.gameObject, true);
+                break;
+            case UIEventType.StopCDProgress:
+            case UIEventType.DisableMainSkill:
+                NGUITools.SetActive(SkillBtn.gameObject, false);
+                break;
         }
     }
 
+    /// <summary>
+    /// The skill button gives the local player a missile launcher if it has none.
+    /// </summary>
     public override void OnClickEventEntry(GameObject clickedObj)
     {
         if (clickedObj.name == "UI_Main_Skill")

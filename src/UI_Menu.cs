@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// 主菜单：每个按钮打开一个界面。整屏界面替换主菜单（它们的返回按钮会重新打开主菜单），
-/// 弹窗则盖在主菜单上，关掉后主菜单还在。
+/// Main menu: each button opens a screen. Full screens replace the menu (their return buttons show it
+/// again); pop-ups open over it and leave it showing when closed. The coin bar comes with the menu.
 /// </summary>
 public class UI_Menu : UIBase
 {
@@ -14,26 +14,27 @@ public class UI_Menu : UIBase
     {
         base.OnShow();
         setShowTip();
+        UIManager.Instance.ShowUI("UI_Coin");
     }
 
     public override void OnClickEventEntry(GameObject clickedObj)
     {
         switch (clickedObj.name)
         {
-        case "UI_Menu_Start": OpenScreen("UI_Ready"); break;
-        case "UI_Menu_Role": OpenScreen("UI_SelRole"); break;
-        case "UI_Menu_Ride": OpenScreen("UI_Rides"); break;
-        case "UI_Menu_Task": OpenScreen("UI_TaskAndAchieve"); break;
-        case "UI_Menu_Set": UIManager.Instance.ShowUI("UI_Quality"); break;
-        case "UI_Menu_Login": UIManager.Instance.ShowUI("UI_DailyLogIn"); break;
-        case "UI_Menu_Buy": UIManager.Instance.ShowUI("UI_Buy"); break;
-        case "UI_Menu_Story": UIManager.Instance.ShowUI("UI_Cartoon"); break;
-        case "UI_Menu_Gift": ShowRoleGift(); break;
+            case "UI_Menu_Start": OpenScreen("UI_Ready"); break;
+            case "UI_Menu_Role": OpenScreen("UI_SelRole"); break;
+            case "UI_Menu_Ride": OpenScreen("UI_Rides"); break;
+            case "UI_Menu_Task": OpenScreen("UI_TaskAndAchieve"); break;
+            case "UI_Menu_Set": UIManager.Instance.ShowUI("UI_Quality"); break;
+            case "UI_Menu_Login": UIManager.Instance.ShowUI("UI_DailyLogIn"); break;
+            case "UI_Menu_Buy": UIManager.Instance.ShowUI("UI_Buy"); break;
+            case "UI_Menu_Story": UIManager.Instance.ShowUI("UI_Cartoon"); break;
+            case "UI_Menu_Gift": ShowRoleGift(); break;
         }
     }
 
     /// <summary>
-    /// 礼包卖还没解锁的角色 2 或 3；都已解锁时不弹。
+    /// The gift sells role 2 or 3, whichever is still locked; with both unlocked it does not open.
     /// </summary>
     void ShowRoleGift()
     {
@@ -43,7 +44,8 @@ public class UI_Menu : UIBase
     }
 
     /// <summary>
-    /// 有回调时由这里关礼包；购买走计费，结果交给 UpdateRole。角色礼包的计费点排在礼包(8-13)之后：14 为角色2，15 为角色3。
+    /// With a callback the gift is closed here; a purchase goes to billing and its result to UpdateRole.
+    /// The role gifts' billing points follow the gifts' (8-13): 14 is role 2, 15 role 3.
     /// </summary>
     void OnRoleGift(bool buy)
     {
@@ -60,7 +62,7 @@ public class UI_Menu : UIBase
     }
 
     /// <summary>
-    /// 今天的登录奖励还没领时显示提示。
+    /// Shows the tip while today's login reward is unclaimed.
     /// </summary>
     public void setShowTip()
     {

@@ -2,7 +2,7 @@ using GameCommon;
 using UnityEngine;
 
 /// <summary>
-/// 菜单里角色、宠物、坐骑的预览。预览物体只是按模型名命名的空物体，不带任何游戏逻辑。
+/// The menu's previews of role, pet and mount: empty objects named after the model, with no game logic.
 /// </summary>
 public class UI_Menu_PreShow : MonoBehaviour
 {
@@ -49,7 +49,7 @@ public class UI_Menu_PreShow : MonoBehaviour
     }
 
     /// <summary>
-    /// 变身预览：机器人模型名为 "<角色模型>_robot"。
+    /// Transformation preview: the robot model is named "<role model>_robot".
     /// </summary>
     public void RoleTransform(int roleId)
     {

@@ -57,7 +57,7 @@ public class UI_RoleGift :UIBase
             }
             else
             {
-                NGUITools.SetActive(gameObject, false);
+                NGUITools.SetActive(clickedObj, false);
                 UIManager.UIEventNotify(UIEventType.OnCloseUI, transform);
             }
 
@@ -71,7 +71,7 @@ public class UI_RoleGift :UIBase
             }
             else
             {
-                NGUITools.SetActive(gameObject, false);
+                NGUITools.SetActive(clickedObj, false);
                 UIManager.UIEventNotify(UIEventType.OnCloseUI, transform);
             }
 

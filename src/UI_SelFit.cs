@@ -1,5 +1,5 @@
 /// <summary>
-/// 只留下 UI_BuySuccess 读取的购买入口标记；0 表示不是从套装或合体入口购买。
+/// Holds only the purchase-entry flags UI_BuySuccess reads; 0 means the purchase did not come from the outfit or fit entry.
 /// </summary>
 public class UI_SelFit : UIBase
 {

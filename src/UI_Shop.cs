@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 商店。参数是 UI_Coin 传来的 "CoinBtn+" / "BloodBtn+" / "DiamondBtn+"，与页签同名，只显示该页签。
+/// Shop. The parameter from UI_Coin, "CoinBtn+", "BloodBtn+" or "DiamondBtn+", names a tab; only that tab shows.
 /// </summary>
 public class UI_Shop : UIBase
 {

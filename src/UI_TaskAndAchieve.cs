@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 任务与成就：每个成就一行 UI_Achieve_Item，行名为成就 id，数据通过 ShowAchieve 事件送到各行。
+/// Tasks and achievements: one UI_Achieve_Item row per achievement, named by its id, filled through the
+/// ShowAchieve event.
 /// </summary>
 public class UI_TaskAndAchieve : UIBase
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 确认框（是/否）。有回调时由调用方决定何时关闭；没有回调时按任一按钮关闭。
+/// Yes/no confirmation. With a callback the caller decides when it closes; without one either button closes it.
 /// </summary>
 public class UI_TipFrame : UIBase
 {

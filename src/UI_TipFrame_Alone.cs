@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// 只有一个确定按钮的提示框，按下即关闭，有回调时回调 true。
+/// A tip with one OK button: pressing it closes the tip and calls the callback, if any, with true.
 /// </summary>
 public class UI_TipFrame_Alone : UI_TipFrame
 {

@@ -13,18 +13,15 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_go; } }
         public Transform transform { get { return m_go.transform; } }
         public override string name { get { return m_go.name; } set { m_go.name = value; } }
-        public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
         /// <summary>Unity 4's obsolete GameObject.active reached through a component.</summary>
         public bool active { get { return m_go.active; } set { m_go.active = value; } }
         public Collider collider { get { return m_go.collider; } }
-        public Renderer renderer { get { return m_go.renderer; } }
 
         public T GetComponent<T>() { return m_go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_go.GetComponent(type); }
         public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return m_go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_go.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName, SendMessageOptions options) { m_go.SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             m_go.SendMessage(methodName, value, options);
@@ -149,15 +146,13 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName, object value)
         {
             var m = Messages.Find(GetType(), methodName);
-            if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+            if (m == null) { Debug.LogError(name + ": no coroutine method " + methodName); return null; }
             return Loop.StartRoutine(this, Messages.Invoke(this, m, value) as IEnumerator, methodName);
         }
         /// <summary>Stops the coroutines this behaviour started by that name.</summary>
         public void StopCoroutine(string methodName) { Loop.StopCoroutines(this, methodName); }
 
-        public void Invoke(string methodName, float time) { Loop.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Loop.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Loop.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Loop.CancelInvoke(this, methodName); }
     }
 
@@ -188,11 +183,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
         Material m_material;
-        public Material sharedMaterial
-        {
-            get { return m_material ?? (m_material = new Material { name = name }); }
-            set { m_material = value; }
-        }
+        public Material sharedMaterial { get { return m_material ?? (m_material = new Material { name = name }); } }
         public Bounds bounds
         {
             get { Vector3 s = transform.lossyScale; return new Bounds(transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z))); }
@@ -215,7 +206,6 @@ namespace UnityEngine
 
     public class AudioListener : Behaviour { }
     public class AudioSource : Behaviour { }
-    public class Rigidbody : Component { }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
@@ -227,7 +217,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        internal readonly Type type;
+        public RequireComponent(Type requiredComponent) { type = requiredComponent; }
     }
 }

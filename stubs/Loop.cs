@@ -52,8 +52,7 @@ namespace UnityEngine
             {
                 while (!t.cancelled && !t.owner.destroyed && now + 1e-4 >= t.at)
                 {
-                    if (t.repeat < 0) t.cancelled = true;
-                    else t.at = t.repeat > 0 ? t.at + t.repeat : now + 1e-3;
+                    t.at = t.repeat > 0 ? t.at + t.repeat : now + 1e-3;
                     Messages.Call(t.owner, t.name);
                 }
             }
@@ -81,7 +80,7 @@ namespace UnityEngine
             for (int n = (int)Math.Ceiling(seconds / Delta - 1e-3); n > 0; n--) Frame(Delta);
         }
 
-        /// <summary>Destroys every object (OnDisable, OnDestroy), empties PlayerPrefs, resets time and the SDK stand-ins.</summary>
+        /// <summary>Destroys every object (OnDisable, OnDestroy), empties PlayerPrefs, resets time and the payment stand-in.</summary>
         public static void Clear()
         {
             foreach (GameObject go in objects.ToArray())
@@ -98,7 +97,6 @@ namespace UnityEngine
             Time.frameCount = 0;
             Input.tap = false;
             PaymentSdk.AnswerPaid(false);
-            AnalyticsSdk.Events.Clear();
         }
 
         internal static void DestroyLater(Object o, float t) { doomed.Add(new KeyValuePair<Object, double>(o, now + t)); }
@@ -108,7 +106,7 @@ namespace UnityEngine
             if (routine == null) return null;
             if (!owner.gameObject.activeInHierarchy)
             {
-                Debug.LogWarning("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+                Debug.LogWarning(owner.name + " is inactive: the coroutine does not start");
                 return null;
             }
             var c = new Coroutine { owner = owner, routine = routine, name = name };
@@ -150,14 +148,13 @@ namespace UnityEngine
         }
         internal static void CancelInvoke(MonoBehaviour owner, string name)
         {
-            foreach (Timer t in invokes) if (t.owner == owner && (name == null || t.name == name)) t.cancelled = true;
+            foreach (Timer t in invokes) if (t.owner == owner && t.name == name) t.cancelled = true;
         }
     }
 
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get { return (float)Loop.now; } }
         public static int frameCount { get; internal set; }
     }
 

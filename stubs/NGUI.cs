@@ -5,8 +5,8 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-    float mAlpha = 1f;
-    public float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
+    float opacity = 1f;
+    public float alpha { get { return opacity; } set { opacity = Mathf.Clamp01(value); } }
     public virtual void MakePixelPerfect() { }
 }
 
@@ -19,8 +19,8 @@ public class UISprite : UIWidget
 {
     public UIAtlas atlas;
     public string spriteName;
-    float mFill = 1f;
-    public float fillAmount { get { return mFill; } set { mFill = Mathf.Clamp01(value); } }
+    float fill = 1f;
+    public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 }
 
 public class UISpriteData
@@ -43,21 +43,20 @@ public class UIButton : MonoBehaviour
     /// <summary>Switches the button's collider (so it takes no clicks), or the component when it has none.</summary>
     public bool isEnabled
     {
-        get { Collider c = collider; return enabled && (c == null || c.enabled); }
         set { Collider c = collider; if (c != null) c.enabled = value; else enabled = value; }
     }
 }
 
 public class UISlider : MonoBehaviour
 {
-    float mValue = 1f;
-    public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+    float current = 1f;
+    public float value { get { return current; } set { current = Mathf.Clamp01(value); } }
 }
 
 public class UIScrollBar : MonoBehaviour
 {
-    float mValue;
-    public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+    float current;
+    public float value { get { return current; } set { current = Mathf.Clamp01(value); } }
 }
 
 /// <summary>A check box; toggles of one group other than 0 are radio buttons.</summary>
@@ -66,24 +65,24 @@ public class UIToggle : MonoBehaviour
     static readonly List<UIToggle> list = new List<UIToggle>();
     public int group;
     public bool startsActive;
-    bool mIsActive = true, mStarted;
+    bool isOn = true, ready;
 
     public bool value
     {
-        get { return mStarted ? mIsActive : startsActive; }
-        set { if (!mStarted) startsActive = value; else if (group == 0 || value) Set(value); }
+        get { return ready ? isOn : startsActive; }
+        set { if (!ready) startsActive = value; else if (group == 0 || value) Set(value); }
     }
     public bool isChecked { get { return value; } set { this.value = value; } }
 
     void OnEnable() { list.Add(this); }
     void OnDisable() { list.Remove(this); }
-    void Start() { mStarted = true; mIsActive = !startsActive; Set(startsActive); }
+    void Start() { ready = true; isOn = !startsActive; Set(startsActive); }
     void OnClick() { if (enabled) value = !value; }
 
     void Set(bool state)
     {
-        if (mIsActive == state) return;
-        mIsActive = state;
+        if (isOn == state) return;
+        isOn = state;
         if (state && group != 0)
             foreach (UIToggle t in list.ToArray()) if (t != this && t.group == group) t.Set(false);
     }
@@ -98,8 +97,7 @@ public class UIGrid : MonoBehaviour
 
 public class UIDragScrollView : MonoBehaviour { }
 
-/// <summary>On OnClick sends functionName with its own GameObject to target; with no target, to the nearest
-/// object up the hierarchy (itself first) that has such a method.</summary>
+/// <summary>On OnClick sends functionName with its own GameObject to target.</summary>
 public class UIButtonMessage : MonoBehaviour
 {
     public GameObject target;
@@ -107,12 +105,8 @@ public class UIButtonMessage : MonoBehaviour
 
     void OnClick()
     {
-        if (!enabled || string.IsNullOrEmpty(functionName)) return;
-        GameObject to = target;
-        for (Transform t = transform; to == null && t != null; t = t.parent)
-            foreach (MonoBehaviour mb in t.GetComponents<MonoBehaviour>())
-                if (Messages.Find(mb.GetType(), functionName) != null) to = t.gameObject;
-        if (to != null) to.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+        if (enabled && target != null && !string.IsNullOrEmpty(functionName))
+            target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
     }
 }
 
@@ -160,17 +154,17 @@ public static class NGUITools
 public abstract class UITweener : MonoBehaviour
 {
     public float duration = 1f;
-    float mFactor, mAmount = 1f;
+    float progress, direction = 1f;
 
     public void PlayForward() { Play(true); }
     public void PlayReverse() { Play(false); }
-    public void Play(bool forward) { mAmount = forward ? 1f : -1f; enabled = true; }
+    public void Play(bool forward) { direction = forward ? 1f : -1f; enabled = true; }
 
     void Update()
     {
-        mFactor = Mathf.Clamp01(mFactor + (duration > 0f ? Time.deltaTime / duration : 1f) * mAmount);
-        Sample(mFactor);
-        if (mAmount > 0f ? mFactor >= 1f : mFactor <= 0f) enabled = false;
+        progress = Mathf.Clamp01(progress + (duration > 0f ? Time.deltaTime / duration : 1f) * direction);
+        Sample(progress);
+        if (direction > 0f ? progress >= 1f : progress <= 0f) enabled = false;
     }
 
     protected abstract void Sample(float factor);
@@ -180,8 +174,8 @@ public abstract class UITweener : MonoBehaviour
         T t = go.GetComponent<T>();
         if (t == null) t = go.AddComponent<T>();
         t.duration = duration;
-        t.mFactor = 0f;
-        t.mAmount = 1f;
+        t.progress = 0f;
+        t.direction = 1f;
         t.enabled = true;
         return t;
     }
@@ -224,17 +218,9 @@ public class TweenScale : UITweener
 public class TweenAlpha : UITweener
 {
     public float from = 1f, to = 1f;
-    public float value
+    protected override void Sample(float f)
     {
-        get { UIWidget w = GetComponent<UIWidget>(); return w != null ? w.alpha : 1f; }
-        set { UIWidget w = GetComponent<UIWidget>(); if (w != null) w.alpha = value; }
-    }
-    protected override void Sample(float f) { value = from + (to - from) * f; }
-    public static TweenAlpha Begin(GameObject go, float duration, float alpha)
-    {
-        TweenAlpha t = Begin<TweenAlpha>(go, duration);
-        t.from = t.value;
-        t.to = alpha;
-        return Done(t);
+        UIWidget w = GetComponent<UIWidget>();
+        if (w != null) w.alpha = from + (to - from) * f;
     }
 }

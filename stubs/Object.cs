@@ -32,7 +32,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) { return Prefabs.Clone(original, null, Quaternion.identity); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Prefabs.Clone(original, position, rotation); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Prefabs.Clone(original, null, Quaternion.identity); }
 
         /// <summary>Active scene objects of type T (GameObjects or components).</summary>
         public static T[] FindObjectsOfType<T>() where T : Object
@@ -49,7 +48,7 @@ namespace UnityEngine
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+    public enum PrimitiveType { Cube }
 
     public sealed class GameObject : Object
     {
@@ -149,7 +148,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
+                if (GetComponent(r.type) == null) AddComponent(r.type);
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             MonoBehaviour mb = c as MonoBehaviour;
@@ -173,7 +172,7 @@ namespace UnityEngine
                 if (mb != null && !mb.destroyed && Messages.Call(mb, methodName, value)) any = true;
             }
             if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
+                Debug.LogError(name + ": no component has a method " + methodName);
         }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -189,8 +188,7 @@ namespace UnityEngine
         public static GameObject CreatePrimitive(PrimitiveType type)
         {
             var go = new GameObject(type.ToString());
-            if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
-            else go.AddComponent<BoxCollider>();
+            go.AddComponent<BoxCollider>();
             go.AddComponent<Renderer>();
             return go;
         }

@@ -1,5 +1,5 @@
 // Stands in for the Unity engine's physics: colliders are world-axis boxes or spheres (a CharacterController is
-// a box of its size). Each frame a collider of an object with a CharacterController or Rigidbody that overlaps
+// a box of its size). Each frame a collider of an object with a CharacterController that overlaps
 // a trigger sends OnTriggerEnter / OnTriggerExit to both objects. Raycasts hit triggers too.
 using System;
 using System.Collections.Generic;
@@ -92,7 +92,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
@@ -114,7 +113,7 @@ namespace UnityEngine
         static GameObject Body(Collider c)
         {
             for (Transform t = c.transform; t != null; t = t.parent)
-                if (t.GetComponent<CharacterController>() != null || t.GetComponent<Rigidbody>() != null) return t.gameObject;
+                if (t.GetComponent<CharacterController>() != null) return t.gameObject;
             return null;
         }
 
@@ -165,10 +164,6 @@ namespace UnityEngine
         }
         internal static void Reset() { touching.Clear(); }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-        {
-            return Raycast(origin, direction, out hitInfo, Mathf.Infinity);
-        }
         /// <summary>The nearest collider hit, triggers included; a ray starting inside or on a collider does not hit it.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
         {
@@ -182,7 +177,7 @@ namespace UnityEngine
                 {
                     distance = t;
                     hit = true;
-                    hitInfo = new RaycastHit { point = origin + d * t, distance = t, collider = c };
+                    hitInfo = new RaycastHit { point = origin + d * t, collider = c };
                 }
             }
             return hit;

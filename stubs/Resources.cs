@@ -1,9 +1,9 @@
 // Stands in for the Unity engine's Resources and prefabs. A prefab is Resources/<path>.json beside the program:
-// {"name", "active", "tag", "layer", "position" (local), "rotation" (euler), "scale", "components": [{"type": ...}],
+// {"name", "active", "tag", "layer", "position" (local), "rotation" (euler), "components": [{"type": ...}],
 // "children": [...]}. A component's other keys set its public or [SerializeField] fields (or public properties):
 // GameObject/Component fields take a path from the prefab root ("" = the root, "A/B" = a descendant), arrays and
-// Lists of them a list of paths, other Object fields a name; anything else is read with System.Text.Json
-// (fields included, enums by name, Vector3 as [x,y,z]).
+// Lists of them a list of paths; anything else is read with System.Text.Json (fields included, enums by name,
+// Vector3 as [x,y,z]).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -81,7 +81,6 @@ namespace UnityEngine
             if (n.TryGetProperty("layer", out v)) go.layer = v.GetInt32();
             if (n.TryGetProperty("position", out v)) go.transform.localPosition = v.Deserialize<Vector3>(Json);
             if (n.TryGetProperty("rotation", out v)) go.transform.localRotation = Quaternion.Euler(v.Deserialize<Vector3>(Json));
-            if (n.TryGetProperty("scale", out v)) go.transform.localScale = v.Deserialize<Vector3>(Json);
             if (n.TryGetProperty("components", out v))
             {
                 foreach (JsonElement c in v.EnumerateArray())
@@ -143,12 +142,6 @@ namespace UnityEngine
 
         static Object Ref(Type t, string path, GameObject root)
         {
-            if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t))
-            {
-                var o = (Object)Activator.CreateInstance(t, true);
-                o.name = path;
-                return o;
-            }
             Transform found = path == "" ? root.transform : root.transform.Find(path);
             if (found == null) { Debug.LogWarning("prefab " + root.name + ": no object at path " + path); return null; }
             return t == typeof(GameObject) ? (Object)found.gameObject : found.GetComponent(t);

@@ -9,11 +9,10 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
     /// <summary>Every ease type moves linearly here.</summary>
-    public enum EaseType { linear, easeOutExpo }
+    public enum EaseType { linear }
 
     string kind, oncomplete;
     GameObject completeTarget;
-    object completeParams;
     Vector3[] points;
     float time, elapsed;
 
@@ -22,7 +21,6 @@ public class iTween : MonoBehaviour
     public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, "scale", args); }
     public static void ScaleTo(GameObject target, Vector3 scale, float time) { ScaleTo(target, Hash("scale", scale, "time", time)); }
     public static void RotateTo(GameObject target, Hashtable args) { Launch(target, "rotation", args); }
-    public static void RotateTo(GameObject target, Vector3 rotation, float time) { RotateTo(target, Hash("rotation", rotation, "time", time)); }
     public static void DrawPath(Vector3[] path, Color color) { }
 
     public static Hashtable Hash(params object[] args)
@@ -45,7 +43,6 @@ public class iTween : MonoBehaviour
         object o;
         if (a.TryGetValue("oncomplete", out o)) t.oncomplete = o as string;
         if (a.TryGetValue("oncompletetarget", out o)) t.completeTarget = o as GameObject;
-        if (a.TryGetValue("oncompleteparams", out o)) t.completeParams = o;
 
         Vector3 from = t.Current(), to = a.TryGetValue(kind, out o) ? (Vector3)o : from;
         to = new Vector3(Num(a, "x", to.x), Num(a, "y", to.y), Num(a, "z", to.z));
@@ -83,7 +80,7 @@ public class iTween : MonoBehaviour
         enabled = false;
         Destroy(this);
         if (!string.IsNullOrEmpty(oncomplete))
-            (completeTarget != null ? completeTarget : gameObject).SendMessage(oncomplete, completeParams, SendMessageOptions.DontRequireReceiver);
+            (completeTarget != null ? completeTarget : gameObject).SendMessage(oncomplete, null, SendMessageOptions.DontRequireReceiver);
     }
 
     // the point at fraction f of the path's length

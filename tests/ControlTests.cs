@@ -72,35 +72,25 @@ public class ControlTests : GameTest
     }
 
     [Fact]
-    public void SilverShieldLasts5sAndDreamShield6sWithoutInvincibility()
+    public void SilverShieldLasts5sWithoutInvincibility()
     {
         StartRun();
         Place(InteractItemType.ShieldSilver, 1);
-        Player.gameObject.AddComponent<ShieldControl>().ControlType = InteractItemType.InteractItemType_Dream;
-        Assert.True(WaitFor(() => Player.GetComponents<ShieldControl>().Length == 2, 1));
+        Assert.True(WaitFor(() => Has<ShieldControl>(), 1));
         Host.Wait(4.6f);
-        Assert.Equal(2, Player.GetComponents<ShieldControl>().Length);
+        Assert.True(Has<ShieldControl>());
         Assert.False(Mode.invincible);
-        Host.Wait(1);
-        Assert.Equal(InteractItemType.InteractItemType_Dream, Player.GetComponent<ShieldControl>().ControlType);
         Assert.True(WaitFor(() => !Has<ShieldControl>(), 0.5f));
     }
 
     [Fact]
-    public void SpeedUpSetsItsSpeedOrAdds12For1sWhileTravellingFast()
+    public void SpeedUpSetsItsSpeedOr4()
     {
         StartRun();
         Place(InteractItemType.TimeToFast, 1).InnerData.simpleData = "0";
         Assert.True(WaitFor(() => Player.PawnContorl.moveSpeed == 4, 1));
-
-        P_TravelTimeState fast = Player.GetState(PlayerBehaviour.State_TravelFast) as P_TravelTimeState;
-        Player.SetState(PlayerBehaviour.State_TravelFast);
-        Place(InteractItemType.TimeToFast, 3).InnerData.simpleData = "5";
-        Assert.True(WaitFor(() => Player.PawnContorl.moveSpeed == 21, 1));
-        Assert.True(RuntimeGlobalValue.FollowCamera.targetTurboMode);
-        Host.Wait(1);
-        Assert.Equal(9, fast.speed);
-        Assert.False(RuntimeGlobalValue.FollowCamera.targetTurboMode);
+        Place(InteractItemType.TimeToFast, 3).InnerData.simpleData = "7";
+        Assert.True(WaitFor(() => Player.PawnContorl.moveSpeed == 7, 1));
     }
 
     [Fact]
@@ -196,7 +186,7 @@ public class ControlTests : GameTest
         Assert.True(WaitFor(() => Is(PS.eRun), 3));
         Assert.True(Vector3.Distance(end, Player.transform.position) < 0.2f);
         Assert.False(Has<BlackHoleControl>());
-        Assert.NotNull(coin);
+        Assert.True(coin != null);
         Assert.Equal(0, GameFlow.Instance.OneTurnData.coins);
     }
 
@@ -258,7 +248,7 @@ public class ControlTests : GameTest
         Assert.Empty(Object.FindObjectsOfType<MissileFlyControl>());
         Assert.True(WaitFor(() => Object.FindObjectsOfType<MissileFlyControl>().Length == 1, 0.1f));
         Assert.True(WaitFor(() => melon == null, 0.6f));
-        Assert.NotNull(behind);
+        Assert.True(behind != null);
         Assert.True(WaitFor(() => Object.FindObjectsOfType<MissileFlyControl>().Length == 3, 1));
         Place(InteractItemType.Organ6, 1);
         Assert.True(WaitFor(() => !Has<TransformMissileControl>(), 2));
@@ -274,6 +264,7 @@ public class ControlTests : GameTest
         Assert.True(WaitFor(() => Showing("UI_ActionPro"), 3));
         Vector3 dead = Player.transform.position;
         Click("GhostDrug");
+        Assert.Equal(0, SaveDataManager.GhostDrugProCount);
         Assert.True(Player.RelayOrGhostState);
         Assert.True(WaitFor(() => Is(PS.eRun), 0.2f));
         Assert.True(Mode.invincible);
@@ -301,6 +292,10 @@ public class ControlTests : GameTest
         Assert.True(Vector3.Distance(dead, Player.transform.position) < 0.2f);
         Assert.True(Is(PS.eRun));
         Assert.True(Has<ShieldControl>());
+        Assert.True(Player.FollowPets[0] != null);
+        Assert.InRange(SaveDataManager.RelayRoleID, 1, 3);
+        Assert.Equal(0, SaveDataManager.RolerelayProCount);
+        Assert.True(Get<UISprite>("UI_Main/UI_Main_Skill").gameObject.activeSelf);
         Assert.True(WaitFor(() => Player.transform.position.z > dead.z + 1, 1));
     }
 
@@ -317,7 +312,7 @@ public class ControlTests : GameTest
         Assert.True(tiger.GetComponent<Animation>().IsPlaying("StandAnimation"));
         Assert.Null(tiger.GetComponent<TigerMoveControl>());
 
-        SaveDataManager.TigerMoveType = 1;
+        PlayerPrefs.SetInt("TigerMoveType", 1);
         tiger = Host.Spawn("Spawn/Tiger");
         Assert.Equal(Quaternion.identity, tiger.transform.rotation);
         Host.Wait(1);

@@ -6,8 +6,7 @@ using Xunit;
 using Random = UnityEngine.Random;
 
 /// <summary>
-/// The data layer as the screens use it: the UI event table, the random item, role levels, the daily login
-/// reward and achievements.
+/// The data layer as the screens use it: the UI event table, the random item and the daily login reward.
 /// </summary>
 public class DataTests : GameTest
 {
@@ -69,58 +68,6 @@ public class DataTests : GameTest
         ItemsAssetManageer.Coinbonus = ItemsAssetManageer.Integralbonus = 0;
     }
 
-    static string Stat(string slider)
-    {
-        return Text("UI_SelRole/" + slider + "/ValueLabel") + " " + Text("UI_SelRole/" + slider + "/AddLabel");
-    }
-
-    [Fact]
-    public void RoleLevelUpSpendsItsCostAndShowsTheNextLevelsStats()
-    {
-        Click("UI_Menu_Role");
-        Assert.Equal("200", Text("UI_SelRole/LevelCoin"));
-        Click("UI_SelRole/UI_SelRole_BtnLevel");
-        Assert.Equal(800, SaveDataManager.CoinCount);
-        Assert.Equal(2, RoleAssetmanager.Instance.GetRoleLevel(1));
-        Assert.Equal("2", Text("UI_SelRole/CurrentLevel"));
-        Assert.Equal("300", Text("UI_SelRole/LevelCoin"));
-        Assert.Equal("119S -1S", Stat("Interval"));
-        Assert.Equal("3.2S +0.2S", Stat("Duration"));
-        Assert.Equal("6% +1%", Stat("Score"));
-        Assert.Equal("6% +1%", Stat("Gold"));
-        Assert.Equal(3.2f, SaveDataManager.GetRoleIDDuration(1), 3);
-    }
-
-    [Fact]
-    public void RoleLevelUpPastTwentyCostsDiamondsAndStopsAtTheCap()
-    {
-        SaveDataManager.setRoleLevel(1, 29);
-        Click("UI_Menu_Role");
-        Assert.Equal("70", Text("UI_SelRole/LevelCoin"));
-        Assert.Equal("8.6S +0.2S", Stat("Duration"));
-        Assert.Equal("UI_Menu_Diamond", Get<UISprite>("UI_SelRole/RoleLvUpTpye").spriteName);
-
-        // 20 diamonds are too few: the purchase offer, answered unpaid, and no level
-        Click("UI_SelRole/UI_SelRole_BtnLevel");
-        Assert.Equal(29, RoleAssetmanager.Instance.GetRoleLevel(1));
-        Assert.Equal("充值失败,请重新尝试 !", Text("UI_TipFrame_Alone/Message"));
-
-        SaveDataManager.DiamondCount = 100;
-        Click("UI_SelRole/UI_SelRole_BtnLevel");
-        Assert.Equal(30, SaveDataManager.DiamondCount);
-        Assert.Equal(1000, SaveDataManager.CoinCount);
-        Assert.Equal("30", Text("UI_SelRole/CurrentLevel"));
-        Assert.Equal("91S --", Stat("Interval"));
-        Assert.Equal("34% --", Stat("Gold"));
-        Assert.True(Get<UISprite>("UI_SelRole/RoleLvUpMax").gameObject.activeSelf);
-        Assert.False(Get<UILabel>("UI_SelRole/LevelCoin").gameObject.activeSelf);
-        Assert.True(Get<UISprite>("UI_SelRole/Star3").gameObject.activeSelf);
-
-        Click("UI_SelRole/UI_SelRole_BtnLevel");
-        Assert.Equal(30, RoleAssetmanager.Instance.GetRoleLevel(1));
-        Assert.Equal(30, SaveDataManager.DiamondCount);
-    }
-
     static void ClaimLogin()
     {
         Click("UI_Menu_Login");
@@ -144,8 +91,10 @@ public class DataTests : GameTest
         Click("UI_BuySucRightBtn");
         Assert.False(Get<Transform>("UI_Menu/UI_Menu_LoginTip").gameObject.activeSelf);
 
-        // the same day again: nothing granted, today's slot is still day 2
-        ClaimLogin();
+        // the same day again: the button is the received sprite, its click grants nothing, today's slot is still day 2
+        Click("UI_Menu_Login");
+        Assert.False(Host.Click("UI_DailyLogIn/UI_EveryDayLogin_RewardBtn"));
+        Click("UI_DailyLogIn/UI_EveryDayLogin_Rec");
         Assert.Equal(40, SaveDataManager.DiamondCount);
         Assert.Equal(2, SaveDataManager.RewarDays);
 
@@ -163,29 +112,5 @@ public class DataTests : GameTest
         Click("UI_DailyLogIn/UI_EveryDayLogin_RewardBtn");
         Assert.Equal(70, SaveDataManager.DiamondCount);
         Assert.Equal(1, SaveDataManager.RewarDays);
-    }
-
-    [Fact]
-    public void AchievementProgressFromTaskEventsReachesAClaimThatPaysAndFinishesTheRow()
-    {
-        GlobalEvent.NotifyTaskChanged(TaskData.eTaskConditionType.KillMonster, 4);
-        GlobalEvent.NotifyTaskChanged(TaskData.eTaskConditionType.Meters, 300);
-        GlobalEvent.NotifyTaskChanged(TaskData.eTaskConditionType.Meters, 120);
-        Click("UI_Menu_Task");
-        Assert.Equal("4/10", Text("UI_TaskAndAchieve/3/ShowProgress"));
-        Assert.Equal("300/500", Text("UI_TaskAndAchieve/1/ShowProgress"));
-        Assert.False(Get<UIButton>("UI_TaskAndAchieve/3/RewardButton").gameObject.activeSelf);
-
-        GlobalEvent.NotifyTaskChanged(TaskData.eTaskConditionType.KillMonster, 7);
-        Click("UI_TaskAndAchieve_Return");
-        Click("UI_Menu_Task");
-        Assert.Equal("", Text("UI_TaskAndAchieve/3/ShowProgress"));
-        Assert.True(Get<UIButton>("UI_TaskAndAchieve/3/RewardButton").gameObject.activeSelf);
-
-        Click("UI_TaskAndAchieve/3/RewardButton");
-        Assert.Equal(30, SaveDataManager.DiamondCount);
-        Assert.Equal("30", Text("UI_Coin/DiamondCount"));
-        Assert.True(Get<UILabel>("UI_TaskAndAchieve/3/Finished").gameObject.activeSelf);
-        Assert.False(Get<UIButton>("UI_TaskAndAchieve/3/RewardButton").gameObject.activeSelf);
     }
 }

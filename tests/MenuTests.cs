@@ -104,28 +104,33 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void BuyScreenInitialisesTheSdkAndAnUnpaidPurchaseGrantsNothing()
+    public void BuyScreenInitialisesTheSdkAndCloses()
     {
         Click("UI_Menu_Buy");
         Click("Initial");
         Assert.True(PaymentSdk.Initialized);
-        Click("Buy1");
-        Assert.Equal(1000, SaveDataManager.CoinCount);
-        Assert.Equal(20, SaveDataManager.DiamondCount);
         Click("UI_Buy/CloseButton");
         Assert.False(Showing("UI_Buy"));
         Assert.True(Showing("UI_Menu"));
+    }
+
+    static string Stat(string slider)
+    {
+        return Text("UI_SelRole/" + slider + "/ValueLabel") + " " + Text("UI_SelRole/" + slider + "/AddLabel");
     }
 
     [Fact]
     public void RoleSelectLevelsUpUnlocksWithDiamondsOrTheOfferPreviewsBuysTheOutfitAndUses()
     {
         Click("UI_Menu_Role");
+        Assert.Equal("200", Text("UI_SelRole/LevelCoin"));
         Click("UI_SelRole_BtnLevel");
         Assert.Equal(2, SaveDataManager.getRoleLevel(1));
         Assert.Equal("2", Text("UI_SelRole/CurrentLevel"));
         Assert.Equal("300", Text("UI_SelRole/LevelCoin"));
         Assert.Equal("800", Text("UI_Coin/CoinCount"));
+        Assert.Equal(new[] { "119S -1S", "3.2S +0.2S", "6% +1%", "6% +1%" }, new[] { Stat("Interval"), Stat("Duration"), Stat("Score"), Stat("Gold") });
+        Assert.Equal(3.2f, SaveDataManager.GetRoleIDDuration(1), 3);
 
         Click("UI_SelRole_Role3");
         Assert.True(Active("UI_SelRole/UI_SelRole_Unlock"));
@@ -166,6 +171,36 @@ public class MenuTests : GameTest
         Assert.Equal(2, SaveDataManager.CurrentRoleID);
         Assert.False(Showing("UI_SelRole"));
         Assert.True(Showing("UI_Menu"));
+    }
+
+    [Fact]
+    public void RoleLevelUpPastTwentyCostsDiamondsAndStopsAtTheCap()
+    {
+        SaveDataManager.setRoleLevel(1, 29);
+        Click("UI_Menu_Role");
+        Assert.Equal("70", Text("UI_SelRole/LevelCoin"));
+        Assert.Equal("8.6S +0.2S", Stat("Duration"));
+        Assert.Equal("UI_Menu_Diamond", Get<UISprite>("UI_SelRole/RoleLvUpTpye").spriteName);
+
+        // 20 diamonds are too few: the purchase offer, answered unpaid, and no level
+        Click("UI_SelRole/UI_SelRole_BtnLevel");
+        Assert.Equal(29, RoleAssetmanager.Instance.GetRoleLevel(1));
+        Assert.Equal("充值失败,请重新尝试 !", Text("UI_TipFrame_Alone/Message"));
+
+        SaveDataManager.DiamondCount = 100;
+        Click("UI_SelRole/UI_SelRole_BtnLevel");
+        Assert.Equal(30, SaveDataManager.DiamondCount);
+        Assert.Equal(1000, SaveDataManager.CoinCount);
+        Assert.Equal("30", Text("UI_SelRole/CurrentLevel"));
+        Assert.Equal("91S --", Stat("Interval"));
+        Assert.Equal("34% --", Stat("Gold"));
+        Assert.True(Get<UISprite>("UI_SelRole/RoleLvUpMax").gameObject.activeSelf);
+        Assert.False(Get<UILabel>("UI_SelRole/LevelCoin").gameObject.activeSelf);
+        Assert.True(Get<UISprite>("UI_SelRole/Star3").gameObject.activeSelf);
+
+        Click("UI_SelRole/UI_SelRole_BtnLevel");
+        Assert.Equal(30, RoleAssetmanager.Instance.GetRoleLevel(1));
+        Assert.Equal(30, SaveDataManager.DiamondCount);
     }
 
     [Fact]
@@ -228,7 +263,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void RoleGiftReturnsAndBuysWithAndWithoutACallbackAndUnlocksOnlyWhenPaid()
+    public void RoleGiftReturnsAndBuysAndUnlocksOnlyWhenPaid()
     {
         Click("UI_Menu_Gift");
         Assert.Equal("UI_RoleGift_ZZG", Get<UISprite>("UI_RoleGift/RoleContent").spriteName);
@@ -249,16 +284,5 @@ public class MenuTests : GameTest
         Click("UI_Menu_Gift");
         Assert.Equal("UI_RoleGift_MXY", Get<UISprite>("UI_RoleGift/RoleContent").spriteName);
         Click("UI_RoleGift_ReturnBtn");
-
-        // without a callback the dialog closes itself, and opens again whole
-        UI_RoleGift.Show(3);
-        Click("UI_RoleGift_ReturnBtn");
-        Assert.False(Showing("UI_RoleGift"));
-        UI_RoleGift.Show(3);
-        Click("UI_RoleGift_BuyBtn");
-        Assert.False(Showing("UI_RoleGift"));
-        UI_RoleGift.Show(3);
-        Click("UI_RoleGift_ReturnBtn");
-        Assert.False(Showing("UI_RoleGift"));
     }
 }

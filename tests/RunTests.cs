@@ -86,24 +86,27 @@ public class RunTests : GameTest
     public void MonsterStompedFromAboveBouncesAndPaysButKillsFromTheSide()
     {
         StartRun();
+        int p = RewardAssetManager.Instance.CurrentScore();
         ScenceInteractItem monster = Place(InteractItemType.InteractItemType_Monster, 0.3f, -0.3f);
         Assert.True(WaitFor(() => Run.monsters == 1, 0.2f));
         Assert.True(Is(PS.eJump_1));
         Assert.True(WaitFor(() => Run.coins == 1 && monster == null, 1));
+        Assert.Equal(2 * p, Run.score);   // the stomp's points and its coin's
+        Assert.Equal(Run.score.ToString(), Text("UI_Main/Points"));
         Assert.True(WaitFor(() => Is(PS.eRun), 2));
         Place(InteractItemType.InteractItemType_Monster, 1);
         Assert.True(WaitFor(() => Is(PS.eDead), 1));
         Assert.Equal(1, Run.monsters);
+        DeclineToResults();
+        Assert.Equal((2 * p).ToString(), Text("UI_Balance/Score"));
     }
 
     [Fact]
-    public void WhileInvincibleTrapsFlyOffButOrgan31StillKills()
+    public void Organ31KillsThroughTheGoldShield()
     {
         StartRun();
-        Endless.invincible = true;
-        ScenceInteractItem fire = Place(InteractItemType.Organ6, 1), monster = Place(InteractItemType.InteractItemType_Monster, 2);
-        Assert.True(WaitFor(() => fire == null && monster == null, 3));
-        Assert.True(Is(PS.eRun));
+        Place(InteractItemType.InteractItemType_Shield, 1);
+        Assert.True(WaitFor(() => Endless.invincible, 1));
         Place(InteractItemType.Organ31, 1);
         Assert.True(WaitFor(() => Is(PS.eDead), 1));
     }
@@ -166,24 +169,9 @@ public class RunTests : GameTest
             new[] { Text("UI_Balance/Score"), Text("UI_Balance/Meter"), Text("UI_Balance/HighScore"), Text("UI_Balance/Coin") });
         Assert.Equal(1121, SaveDataManager.CoinCount);
         Assert.Equal(score, SaveDataManager.HighScore.ToString());
-    }
-
-    [Fact]
-    public void GhostPotionOfferRevivesAtTheDeathPoint()
-    {
-        SaveDataManager.GhostDrugProCount = 1;
-        StartRun();
-        Die();
-        Vector3 dead = Player.transform.position;
-        Assert.True(WaitFor(() => Showing("UI_ActionPro"), 2));
-        Click("GhostDrug");
-        Assert.True(WaitFor(() => Is(PS.eRun), 1));
-        Assert.Equal(dead, Player.GetComponent<GhostControl>().getDeadPos);
-        Assert.InRange(Z, dead.z, dead.z + 0.2f);
-        Assert.True(Player.RelayOrGhostState);
-        Assert.Equal(0, SaveDataManager.GhostDrugProCount);
-        Host.Wait(1);
-        Assert.True(Z > dead.z + 2);
+        Click("MenuButton");
+        Assert.True(Showing("UI_Coin"));
+        Assert.Equal("1121", Text("UI_Coin/CoinCount"));
     }
 
     [Fact]
@@ -218,25 +206,6 @@ public class RunTests : GameTest
         Click("ActionRelay");
         Assert.True(WaitFor(() => Is(PS.eRun), 3));
         Assert.Equal(new[] { 1, 0 }, new[] { SaveDataManager.GhostDrugProCount, SaveDataManager.RolerelayProCount });
-    }
-
-    [Fact]
-    public void RelayOfferBringsANewRoleWithAShield()
-    {
-        SaveDataManager.RolerelayProCount = 1;
-        StartRun();
-        GameObject first = GameFlow.Instance.LocalPlayerObj;
-        Die();
-        float dead = Z;
-        Assert.True(WaitFor(() => Showing("UI_ActionPro"), 2));
-        Click("ActionRelay");
-        Assert.True(WaitFor(() => Is(PS.eRun), 3));
-        Assert.InRange(Z, dead, dead + 0.2f);
-        Assert.NotSame(first, GameFlow.Instance.LocalPlayerObj);
-        Assert.NotNull(Player.GetComponent<ShieldControl>());
-        Assert.InRange(SaveDataManager.RelayRoleID, 1, 3);
-        Assert.Equal(0, SaveDataManager.RolerelayProCount);
-        Assert.NotNull(Player.FollowPets[0]);
     }
 
     [Fact]
@@ -338,7 +307,8 @@ public class RunTests : GameTest
         DeclineToResults();
         Assert.Equal("999", Text("UI_Balance/HighScore"));
         Click("AgainButton");
-        Assert.True(Showing("UI_Ready") && Showing("UI_Coin"));
+        Assert.True(Showing("UI_Ready") && Showing("UI_Coin") && !Showing("UI_Balance"));
+        Assert.True(In(GameState.Start));
         Assert.Empty(Object.FindObjectsOfType<ScenceInteractItem>());
         Click("UI_Ready_Go");
         Assert.True(WaitFor(() => Is(PS.eRun), 5));
@@ -350,5 +320,6 @@ public class RunTests : GameTest
         DeclineToResults();
         Click("MenuButton");
         Assert.True(Showing("UI_Menu") && In(GameState.Start));
+        Assert.False(Showing("UI_Balance") || Showing("UI_Ready"));
     }
 }

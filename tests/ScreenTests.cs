@@ -4,7 +4,7 @@ using GameCommon;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The pre-run screen, item rows, action prompt, achievements, purchase success, comic, results and HUD.</summary>
+/// <summary>The pre-run screen, item rows, action prompt, achievements, purchase success, comic and HUD.</summary>
 public class ScreenTests : GameTest
 {
     static bool Active(string path)
@@ -132,22 +132,30 @@ public class ScreenTests : GameTest
     }
 
     [Fact]
-    public void AchievementsListOneRowEachAndClaimGrantsRewardAndRefreshes()
+    public void AchievementsListOneRowEachWithProgressFromTaskEventsAndAClaimPaysAndFinishesTheRow()
     {
-        GlobalEvent.NotifyTaskChanged(TaskData.eTaskConditionType.Meters, 600);
+        GlobalEvent.NotifyTaskChanged(TaskData.eTaskConditionType.KillMonster, 4);
+        GlobalEvent.NotifyTaskChanged(TaskData.eTaskConditionType.Meters, 300);
+        GlobalEvent.NotifyTaskChanged(TaskData.eTaskConditionType.Meters, 120);
         Click("UI_Menu_Task");
         Assert.Equal(5, Get<UIGrid>("UI_TaskAndAchieve/Grid").GetComponentsInChildren<UI_Achieve_Item>().Length);
         Assert.Equal("初出茅庐", Text("UI_TaskAndAchieve/1/ShowName"));
+        Assert.Equal("300/500", Text("UI_TaskAndAchieve/1/ShowProgress"));
         Assert.Equal("0/1000", Text("UI_TaskAndAchieve/2/ShowProgress"));
+        Assert.Equal("4/10", Text("UI_TaskAndAchieve/3/ShowProgress"));
         Assert.Equal("UI_Achieve_CupGold", Get<UISprite>("UI_TaskAndAchieve/5/ItemCup").spriteName);
-        Assert.False(Active("UI_TaskAndAchieve/2/RewardButton"));
+        Assert.False(Active("UI_TaskAndAchieve/3/RewardButton"));
 
-        Click("UI_TaskAndAchieve/1/RewardButton");
-        Assert.Equal(1500, SaveDataManager.CoinCount);
-        Assert.Equal("1500", Text("UI_Coin/CoinCount"));
+        GlobalEvent.NotifyTaskChanged(TaskData.eTaskConditionType.KillMonster, 7);
+        Click("UI_TaskAndAchieve_Return");
+        Click("UI_Menu_Task");
+        Assert.Equal("", Text("UI_TaskAndAchieve/3/ShowProgress"));
+        Click("UI_TaskAndAchieve/3/RewardButton");
+        Assert.Equal(30, SaveDataManager.DiamondCount);
+        Assert.Equal("30", Text("UI_Coin/DiamondCount"));
         Assert.Equal(5, Get<UIGrid>("UI_TaskAndAchieve/Grid").transform.childCount);
-        Assert.True(Active("UI_TaskAndAchieve/1/Finished"));
-        Assert.False(Host.Click("UI_TaskAndAchieve/1/RewardButton"));
+        Assert.True(Active("UI_TaskAndAchieve/3/Finished"));
+        Assert.False(Host.Click("UI_TaskAndAchieve/3/RewardButton"));
 
         Click("UI_TaskAndAchieve_Return");
         Assert.True(Showing("UI_Menu"));
@@ -171,7 +179,7 @@ public class ScreenTests : GameTest
         Assert.Equal(11, SaveDataManager.FingerGuide_Task);
 
         // a later pass offers SuperValue, then the gift not yet bought
-        SaveDataManager.Gift_Super_Status = 1;
+        PlayerPrefs.SetInt("Gift_Super_Status", 1);
         UIManager.Instance.ShowUI("UI_BuySuccess", "UI_BuyScu_Diamond,20");
         Assert.Equal("20", Text("UI_BuySuccess/ThingNum"));
         Click("UI_BuySucRightBtn");
@@ -218,40 +226,6 @@ public class ScreenTests : GameTest
         {
             GlobalEvent.Instance.Unsubscribe("Is_Play_Cartoon", h);
         }
-    }
-
-    // a real run ended by an Organ31 in front of the player; revive offers declined
-    static void DieAndDecline()
-    {
-        StartRun();
-        Host.Wait(8);
-        ScenceInteractObjectManager.Instance.CreatItem(InteractItemType.Organ31, Player.transform.position + new Vector3(0, 0, 2));
-        DeclineToResults();
-    }
-
-    [Fact]
-    public void ResultsScreenShowsTheRunAndLeadsToMenuOrAgain()
-    {
-        SaveDataManager.HighScore = 99999;
-        DieAndDecline();
-        TurnData run = GameFlow.Instance.OneTurnData;
-        Assert.True(run.meters > 20 && run.coins > 0);
-        Assert.Equal(run.score.ToString(), Text("UI_Balance/Score"));
-        Assert.Equal(run.meters.ToString(), Text("UI_Balance/Meter"));
-        Assert.Equal("99999", Text("UI_Balance/HighScore"));
-        Assert.Equal(run.coins.ToString(), Text("UI_Balance/Coin"));
-
-        Click("AgainButton");
-        Assert.True(Showing("UI_Ready") && Showing("UI_Coin"));
-        Assert.False(Showing("UI_Balance"));
-        Assert.Equal((long)GameState.Start, GameFlow.Instance.CurrentState);
-
-        Click("UI_Ready_Return");
-        DieAndDecline();
-        Click("MenuButton");
-        Assert.True(Showing("UI_Menu"));
-        Assert.False(Showing("UI_Balance") || Showing("UI_Ready"));
-        Assert.Equal((long)GameState.Start, GameFlow.Instance.CurrentState);
     }
 
     [Fact]

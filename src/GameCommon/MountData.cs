@@ -12,7 +12,6 @@ namespace GameCommon
         }
 
         public int id;
-        public string name;
         public int star;
         public eMountSkillType[] skills;
         public string details;

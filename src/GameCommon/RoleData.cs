@@ -6,7 +6,6 @@ namespace GameCommon
     public class RoleData
     {
         public int id;
-        public string name;
         public string resName;
         public int levelUpper;
     }
