@@ -54,6 +54,8 @@ public class ButtonScaleControl : MonoBehaviour {
 	/// </summary>
 	void OnDisable ()
 	{
+		// Hiding stops the bounce coroutine, so the next press may start a new one.
+		isPlaying = false;
 		if (mStarted && tweenTarget != null)
 		{
 			TweenScale tc = tweenTarget.GetComponent<TweenScale>();
@@ -70,7 +72,7 @@ public class ButtonScaleControl : MonoBehaviour {
     IEnumerator OnPress(bool isPressed)
 	{
 		if(isPlaying)
-			yield return null;
+			yield break;
 		if (enabled && isPressed)
 		{
             isPlaying=true;

@@ -44,7 +44,10 @@ public class P_ClimbingWallState : P_BaseState
         owner.PawnContorl.useGravity = true;
         owner.PawnContorl.movingDir = Vector3.forward;
         owner.PawnContorl.SetRotation(this.pitch, false);
-        (RuntimeGlobalValue.FollowCamera as FollowCamera_Normal).SwicthToOtherSide(this.pitch);
+        if (RuntimeGlobalValue.FollowCamera is FollowCamera_Normal)
+        {
+            (RuntimeGlobalValue.FollowCamera as FollowCamera_Normal).SwicthToOtherSide(this.pitch);
+        }
         ClimbingWallControl cwc = owner.GetComponent<ClimbingWallControl>();
         if (cwc)
             Object.Destroy(cwc);

@@ -24,7 +24,7 @@ public class P_DeadState : P_BaseState
             showGhost = true;
             showRelay = false;
             none = false;
-            none = false;
+            both = false;
         }
         if (SaveDataManager.RolerelayProCount > 0 && SaveDataManager.GhostDrugProCount <= 0)
         {
@@ -54,6 +54,7 @@ public class P_DeadState : P_BaseState
             GhostControl ghost = owner.transform.gameObject.GetComponent<GhostControl>();
             Object.Destroy(ghost);
         }
+        deadPos = GameFlow.Instance.LocalPlayerObj.transform.position;
         EffectAssetManager.CreateEffect("juese_sw_effect", deadPos, (GameObject o) =>
         {
             EffectAssetManager.DestroyEffect(o, 0.5f);
@@ -62,7 +63,6 @@ public class P_DeadState : P_BaseState
         owner.PawnContorl.Stop();
         owner.AnimStats.DeadAnimation();
         AudioController.Instance.Play(GameCommon.SoundID.SE021, false);
-        deadPos = GameFlow.Instance.LocalPlayerObj.transform.position;
         if (owner.transform.gameObject.GetComponent<StartSprintControl>())
         {
             Object.Destroy(owner.transform.gameObject.GetComponent<StartSprintControl>());

@@ -101,8 +101,6 @@ public class RelayControl : MonoBehaviour
 					break;
 				}
 			}		
-			// If neither loop hits ground, SetPlayerPosition never runs, reviveOK stays false and
-			// the game is never resumed.
 			if (have)	return;
 			
 			// 从更靠右边的位置探测, 有向右偏离五条线的可能
@@ -114,11 +112,18 @@ public class RelayControl : MonoBehaviour
 				{	
 					if (hit.transform.gameObject.layer == 10 || hit.transform.gameObject.layer == 9)
 					continue;				
+					have = true;
 					revivePos = hit.point + Vector3.up * 0.1f;					
 					StartCoroutine("SetPlayerPosition");
 					break;
 				}
 			}	
+			// Neither loop hit ground: the player is revived at the death point, moved to x 0 above.
+			if (!have)
+			{
+				revivePos = getDeadPos;
+				StartCoroutine("SetPlayerPosition");
+			}
 		}
 	}
 	

@@ -55,7 +55,11 @@ public class RewardMode_SmallBird : MonoBehaviour
             if (this.BirdBlood <= 0)
             {
                 Object.Destroy(this.gameObject);
-                EffectAssetManager.CreateEffect("paopao_guai", this.transform, null);
+                // The effect stays at the bird's place, as long as a bubbled bird lasts.
+                EffectAssetManager.CreateEffect("paopao_guai", this.transform.position, (GameObject o) =>
+                {
+                    EffectAssetManager.DestroyEffect(o, 4.5f);
+                });
                 this.transform.name = "paopao_guai(Clone)";
                 Object.Destroy(mycollider.gameObject);
             }
@@ -63,10 +67,10 @@ public class RewardMode_SmallBird : MonoBehaviour
         else if (mycollider.name == "role_01_grace")
         {
             RewardMode_Shot.Instance.ShotEnd();
-            this.StartCoroutine("WaitTime");
+            // The shooter runs the wait, so destroying this bird does not stop the restart.
+            RewardMode_Shot.Instance.StartCoroutine(WaitTime());
         }
-        if (mycollider.name != "role_01_grace")
-            Object.Destroy(this.gameObject, 4.5f);
+        Object.Destroy(this.gameObject, 4.5f);
     }
     IEnumerator WaitTime()
     {

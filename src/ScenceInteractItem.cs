@@ -103,7 +103,7 @@ public class ScenceInteractItem : MonoBehaviour
 	{
 		// Model children and every component except this one and Transform are removed, so the new
 		// type starts with no old colliders or controls.
-		for (int i = 0; i < transform.childCount; ++i)	DestroyImmediate(transform.GetChild(i).gameObject);
+		for (int i = transform.childCount - 1; i >= 0; --i)	DestroyImmediate(transform.GetChild(i).gameObject);
 		var cps = this.gameObject.GetComponents<UnityEngine.Component>();
 		foreach (var c in cps)
 		{

@@ -36,7 +36,9 @@ public class ShieldControl : MonoBehaviour {
 		if (time > existTime)
 		{
 			if (effectObj) Destroy(effectObj);
-			(GameFlow.Instance.GetState((long)GameState.EndlessMode) as G_EndlessMode).invincible = false;			
+			// The Dream and silver shields never turned invincibility on, so they leave it as it is.
+			if (ControlType != InteractItemType.InteractItemType_Dream && ControlType != InteractItemType.ShieldSilver)
+				(GameFlow.Instance.GetState((long)GameState.EndlessMode) as G_EndlessMode).invincible = false;			
 			Destroy(this);
 		}
 	}

@@ -43,9 +43,11 @@ public class StartSprintControl : MonoBehaviour {
 	/// undoes the boost.
 	/// </summary>
 	void OnDestroy(){
-		pb.PawnContorl.moveSpeed -= 3;
+		// Without a player at Start no boost was added, so none is taken off.
+		if(pb)
+			pb.PawnContorl.moveSpeed -= 3;
 		// If the speed would go negative after removing the boost, it is set to 3 instead.
-		if(pb.PawnContorl.moveSpeed < 0)
+		if(pb && pb.PawnContorl.moveSpeed < 0)
 			pb.PawnContorl.moveSpeed = 3;
 		((GameFlow.Instance.GetState((long)GameState.EndlessMode) as G_EndlessMode)).invincible = false;
 		if(effectObj)

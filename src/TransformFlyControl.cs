@@ -17,6 +17,7 @@ public class TransformFlyControl : MonoBehaviour
 	private int RoleID;
 	
 	private string playerModel;
+	private bool orientToPath;
 	
 	public void MoveInWorldSpace (float time, List<Vector3> points, System.Action callback, bool orienttopath = false)
 	{
@@ -32,6 +33,7 @@ public class TransformFlyControl : MonoBehaviour
 		flyTime = time;
 		_callback = callback;
 		flyPoints = points;
+		orientToPath = orienttopath;
 		pb = GameFlow.Instance.LocalPlayerObj.GetComponent<PlayerBehaviour>();
 		playerModel = RoleAssetmanager.Instance.GetRoleData(RoleID);
 		StartCoroutine("TransformAndFly");
@@ -58,7 +60,7 @@ public class TransformFlyControl : MonoBehaviour
 		// There is no oncompletetarget, so iTween calls OnMoveEnd on this gameObject. The
 		// component must therefore sit on the object being moved.
 		args.Add("oncomplete", "OnMoveEnd");
-		args.Add("orienttopath", false);
+		args.Add("orienttopath", orientToPath);
 		args.Add("movetopath", false);
 		iTween.MoveTo(gameObject, args);
 	}

@@ -3,8 +3,8 @@ using GameCommon;
 using Debuger = Debuger;
 
 /// <summary>
-/// Auto-missile power-up: after 1 s it fires every 0.7 s, homing on enemies ahead within radius 5,
-/// or firing three straight missiles when none qualify.
+/// Auto-missile power-up for existTime seconds: after 1 s it fires every 0.7 s, homing on enemies
+/// ahead within radius 5, or firing three straight missiles when none qualify.
 /// </summary>
 public class TransformMissileControl : MonoBehaviour {
 
@@ -25,6 +25,12 @@ public class TransformMissileControl : MonoBehaviour {
 			effectObj = o;
 		});
 		InvokeRepeating("ProduceMissle", 1f, 0.7f);
+		Destroy(this, existTime);
+	}
+
+	void OnDestroy(){
+		if(effectObj)
+			Destroy(effectObj);
 	}
 
 	void ProduceMissle(){
@@ -62,7 +68,7 @@ public class TransformMissileControl : MonoBehaviour {
 			}
 		}
 
-		// The player's death is the only thing in this class that stops the repeating fire.
+		// The player's death stops the repeating fire before existTime runs out.
 		if(GameFlow.Instance.LocalPlayerStatus == (int)PlayerState.eDead){
 			Destroy(this);
 		}

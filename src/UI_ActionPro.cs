@@ -158,6 +158,8 @@ public class UI_ActionPro : UIBase
                 actionSprint.enabled = false;
                 sprintCount = 1;
                 Hide();
+                // One timeout per tick, however many sliders reached it.
+                break;
             }
         }
     }

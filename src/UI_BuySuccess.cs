@@ -94,7 +94,8 @@ public class UI_BuySuccess : UIBase
                     // is kept in LinshiAtla so other names can switch back to it.
                     if (param[0].Substring(0, 9) == "UI_BuyScu")
                     {
-                        LinshiAtla = Thing.atlas;
+                        if (Thing.atlas != ThisAlta.atlas)
+                            LinshiAtla = Thing.atlas;
                         Thing.atlas = ThisAlta.atlas;
 
                         // The sprite changes only if the atlas holds that name; otherwise the
@@ -141,17 +142,17 @@ public class UI_BuySuccess : UIBase
     protected override void OnHide()
     {
         base.OnHide();
+        for (int i = 0; i < ParicalLihua[1].transform.childCount; i++)
+        {
+            ParicalLihua[1].transform.GetChild(i).GetComponent<Renderer>().sharedMaterial.renderQueue = 3000;
+        }
+        for (int i = 0; i < ParicalLihua[0].transform.childCount; i++)
+        {
+            ParicalLihua[0].transform.GetChild(i).GetComponent<Renderer>().sharedMaterial.renderQueue = 3000;//左羽毛
+        }
         // Follow-up gift offers appear only outside the outfit purchase flows.
         if (UI_SelFit.PayFlag != (int)UI_SelFit.eGiftFlag.OpenFit && UI_SelFit.PayFlag != (int)UI_SelFit.eGiftFlag.taoZhuang)
         {
-            for (int i = 0; i < ParicalLihua[1].transform.childCount; i++)
-            {
-                ParicalLihua[1].transform.GetChild(i).GetComponent<Renderer>().sharedMaterial.renderQueue = 3000;
-            }
-            for (int i = 0; i < ParicalLihua[0].transform.childCount; i++)
-            {
-                ParicalLihua[0].transform.GetChild(i).GetComponent<Renderer>().sharedMaterial.renderQueue = 3000;//左羽毛
-            }
             // On the first pass the beginner, experience and super-value gifts are chained, each
             // opened from the previous one's callback. The finger guide then starts at the menu
             // with step 11.

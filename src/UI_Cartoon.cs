@@ -77,9 +77,9 @@ public class UI_Cartoon : UIBase
             }
            
             playType = ReturnType();
-            // The first tap plays the panel's animation. The second tap snaps it to its end state
-            // and resets the tap count. Past the last page any tap goes to PlayTween, which closes.
-            if (clickCount == 1 || currentCartoon == Cartoons.Length)
+            // The first tap plays the panel's animation. A second tap while it plays snaps it to its
+            // end state and resets the tap count.
+            if (clickCount == 1)
             {
                 StartCoroutine("PlayTween");
                 
@@ -146,6 +146,8 @@ public class UI_Cartoon : UIBase
             yield return new WaitForSeconds(2f);
         }
         currentPic++;
+        // The panel has played out, so the next tap plays the next panel.
+        clickCount = 0;
 
     }
     void EndTween()

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -51,7 +52,7 @@ public class UI_Ready : UIBase
 
             // Counts up to 10 go into numbered events; from the 11th press on, one shared "10+"
             // event is sent.
-            if (SaveDataManager.ClickGoTimes <= 10)
+            if (SaveDataManager.ClickGoTimes < 10)
             {
                 SaveDataManager.ClickGoTimes = SaveDataManager.ClickGoTimes + 1;
                 JavaCommunication.Instance.OnTDEvent("游戏情况", "游戏局数", "开始" + SaveDataManager.ClickGoTimes + "局游戏");
@@ -176,7 +177,7 @@ public class UI_Ready : UIBase
     void PlayerIconMove() {
     
         string[] s = SaveDataManager.CurrentPos.Split(',');  //记录人物上次在游戏结束时停止的位置
-        PlayerIcon.transform.localPosition = new Vector3(float.Parse(s[0]), float.Parse(s[1]), 0);
+        PlayerIcon.transform.localPosition = new Vector3(float.Parse(s[0], CultureInfo.InvariantCulture), float.Parse(s[1], CultureInfo.InvariantCulture), 0);
         switch (PlayerIconShow)
         {
             case 1: TweenPosition.Begin(PlayerIcon, 1, Position1[0]);
@@ -206,8 +207,8 @@ public class UI_Ready : UIBase
     }
     void SavePlayerIcon() {
         string[] s = new string[2];
-        s[0] = PlayerIcon.transform.localPosition.x.ToString();
-        s[1] = PlayerIcon.transform.localPosition.y.ToString();
+        s[0] = PlayerIcon.transform.localPosition.x.ToString(CultureInfo.InvariantCulture);
+        s[1] = PlayerIcon.transform.localPosition.y.ToString(CultureInfo.InvariantCulture);
         SaveDataManager.CurrentPos = s[0]+","+ s[1];
     
     }

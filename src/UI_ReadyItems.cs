@@ -12,7 +12,10 @@ public class UI_ReadyItems : UIBase
     public UILabel ProCount;
     public UISprite Paytype;
     public string thisProtype;
-    public int iPay;
+    /// <summary>
+    /// The payment a purchase result is taken for; -1 until a purchase sets it, and again after.
+    /// </summary>
+    public int iPay = -1;
 
     int[] RandomProsID = new int[] { 1, 2, 3, 4, 5, 6,7,8,9,10,11 };
     /// <summary>
@@ -58,6 +61,7 @@ public class UI_ReadyItems : UIBase
         {
             ItemsAssetManageer.Instance.AddItemsCount(thisProtype);
         }
+        iPay = -1;
 		UpdateProData();
     }
 

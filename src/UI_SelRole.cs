@@ -468,7 +468,7 @@ public class UI_SelRole : UIBase
             else if (BtnLevelFlag)
             {
                 BtnLevelFlag = false;
-                GlobalEvent.NotifySpecial(TaskData.eTaskConditionType.Resurgence, Linshi);
+                int oldLevel = SaveDataManager.getRoleLevel(Linshi);
                 iPay = 1;
                 if (Linshi == 2)
                 {
@@ -569,6 +569,9 @@ public class UI_SelRole : UIBase
                         }
                     }
                 }
+                // The task counts a level-up only once it is paid for.
+                if (SaveDataManager.getRoleLevel(Linshi) > oldLevel)
+                    GlobalEvent.NotifySpecial(TaskData.eTaskConditionType.Resurgence, Linshi);
                 BtnLevelFlag = true;
             }
 
@@ -917,7 +920,7 @@ public class UI_SelRole : UIBase
         }
         else if (SaveDataManager.CurrentRoleID == 4)
         {
-            roleshow[1].GetComponent<TweenPosition>().PlayForward();
+            roleshow[3].GetComponent<TweenPosition>().PlayForward();
             for (int i = 0; i < roleshow.Length; i++)
             {
                 if (i != 3)

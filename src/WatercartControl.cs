@@ -25,6 +25,8 @@ public class WatercartControl : MonoBehaviour {
 	}
 	
 	public void OnStepCart(){
+		// Stepping back on before the restore runs keeps the cart's speed.
+		StopCoroutine("SpeedTranstion");
 		// Exact float comparisons: only a player at exactly 3.0 is affected, so a boosted player
 		// is not slowed.
 		if(pb.PawnContorl.moveSpeed == 3.0f){

@@ -77,10 +77,12 @@ public class ControlTests : GameTest
         StartRun();
         Place(InteractItemType.ShieldSilver, 1);
         Assert.True(WaitFor(() => Has<ShieldControl>(), 1));
-        Host.Wait(4.6f);
+        Host.Wait(4);
         Assert.True(Has<ShieldControl>());
         Assert.False(Mode.invincible);
-        Assert.True(WaitFor(() => !Has<ShieldControl>(), 0.5f));
+        // a gold shield taken meanwhile stays invincible when the silver one runs out
+        Place(InteractItemType.InteractItemType_Shield, 1);
+        Assert.True(WaitFor(() => Player.GetComponents<ShieldControl>().Length == 1 && Mode.invincible, 1));
     }
 
     [Fact]
@@ -237,7 +239,7 @@ public class ControlTests : GameTest
     }
 
     [Fact]
-    public void SkillButtonMissilesHomeOnEnemiesAheadElseFlyThreeStraightUntilDeath()
+    public void SkillButtonMissilesHomeOnEnemiesAheadElseFlyThreeStraightForTheRolesDuration()
     {
         StartRun();
         Click("UI_Main/UI_Main_Skill");
@@ -250,9 +252,9 @@ public class ControlTests : GameTest
         Assert.True(WaitFor(() => melon == null, 0.6f));
         Assert.True(behind != null);
         Assert.True(WaitFor(() => Object.FindObjectsOfType<MissileFlyControl>().Length == 3, 1));
-        Place(InteractItemType.Organ6, 1);
-        Assert.True(WaitFor(() => !Has<TransformMissileControl>(), 2));
-        Assert.True(Is(PS.eDead));
+        // role 1 at level 1 lasts 3 s
+        Assert.True(WaitFor(() => !Has<TransformMissileControl>(), 1.5f));
+        Assert.True(Is(PS.eRun));
     }
 
     [Fact]

@@ -207,7 +207,12 @@ public class ScreenTests : GameTest
         {
             Click("UI_Menu_Story");
             Assert.True(Active("UI_Cartoon/Page1"));
-            for (int i = 0; i < 9; i++) Host.Tap();
+            // a tap after a panel has played out plays the next one
+            Host.Tap();
+            Host.Wait(2.2f);
+            Host.Tap();
+            Assert.True(Get<UISprite>("UI_Cartoon/Page1/Pic2").alpha < 0.5f);
+            for (int i = 0; i < 6; i++) Host.Tap();
             Assert.False(Active("UI_Cartoon/Page1"));
             Assert.True(Active("UI_Cartoon/Page2"));
             Assert.Equal(8, TapUntilClosed());
