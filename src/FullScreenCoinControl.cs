@@ -13,7 +13,7 @@ public class FullScreenCoinControl : MonoBehaviour {
 	// Awake, not Start: a revive places the player in the trap that killed it, and the trap must be gone
 	// before this frame's touches.
 	void Awake () {
-		foreach (Collider col in Physics.OverlapSphere(transform.position + Vector3.forward * (range / 2), range / 2 + 1, 1 << 10)) {
+		foreach (Collider col in Physics.OverlapSphere(transform.position + Vector3.forward * (range / 2), range / 2 + 1, 1 << (int)VLayer.npc)) {
 			ScenceInteractItem item = col.GetComponent<ScenceInteractItem>();
 			if (item != null && item.transform.position.z > transform.position.z - 1 && System.Array.IndexOf(traps, item.InnerData.type) >= 0)
 				item.ChangeItemType(InteractItemType.FireCoinCollider, 0);

@@ -4,7 +4,7 @@ using GameCommon;
 
 /// <summary>
 /// Timed boss stage. It streams event scene segments far above the world, ends on boss death or
-/// after exitTime seconds, and then switches to state 4.
+/// after exitTime seconds, and then switches back to EndlessMode.
 /// </summary>
 public class G_BossMode : G_BaseMode
 {
@@ -152,7 +152,7 @@ public class G_BossMode : G_BaseMode
 
         if (pb.FightingBoss.State == BossBehaviour.eBossState.Death || exitTime < 0)
         {
-            owner.SetState(4);
+            owner.SetState((long)GameState.EndlessMode);
         }
     }
 

@@ -12,7 +12,7 @@ public class GoldConverterControl : MonoBehaviour {
 	private float radius = 10;
 
 	void Update () {
-		foreach (Collider col in Physics.OverlapSphere(transform.position, radius, 1 << 10)) {
+		foreach (Collider col in Physics.OverlapSphere(transform.position, radius, 1 << (int)VLayer.npc)) {
 			ScenceInteractItem item = col.GetComponent<ScenceInteractItem>();
 			if (item != null && item.transform.position.z > transform.position.z
 				&& (item.InnerData.type == InteractItemType.FireCoinCollider || item.InnerData.type == InteractItemType.FireCoinCollider4))

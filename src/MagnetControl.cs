@@ -20,7 +20,7 @@ public class MagnetControl : MonoBehaviour {
 	}
 
 	void Update () {
-		foreach (Collider col in Physics.OverlapSphere(transform.position, radius, 1 << 10)) {
+		foreach (Collider col in Physics.OverlapSphere(transform.position, radius, 1 << (int)VLayer.npc)) {
 			ScenceInteractItem item = col.GetComponent<ScenceInteractItem>();
 			if (item != null && IsCoin(item.InnerData.type) && item.GetComponent<FlyObjControl>() == null)
 				item.gameObject.AddComponent<FlyObjControl>().FlyCoinMove(transform, 0.3f);

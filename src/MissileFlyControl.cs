@@ -28,7 +28,7 @@ public class MissileFlyControl : MonoBehaviour {
 		// A target destroyed by another missile reads as null, so this one flies on straight.
 		Vector3 dir = target ? (target.position - transform.position).normalized : Vector3.forward;
 		transform.position += dir * speed * Time.deltaTime;
-		foreach (Collider col in Physics.OverlapSphere(transform.position, 0.5f, 1 << 10)) {
+		foreach (Collider col in Physics.OverlapSphere(transform.position, 0.5f, 1 << (int)VLayer.npc)) {
 			ScenceInteractItem obj = col.GetComponent<ScenceInteractItem>();
 			if (obj != null && (obj.InnerData.type == InteractItemType.enemy_watermelon || obj.InnerData.type == InteractItemType.enemy_eggplant || obj.InnerData.type == InteractItemType.GiantWatermelon)) {
 				Destroy(obj.gameObject);

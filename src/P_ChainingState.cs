@@ -24,7 +24,7 @@ public class P_ChainingState : P_BaseState
     {
         owner.AnimStats.ChainingAnimation02();
         yield return new WaitForSeconds(1.067f);
-        if (owner.CurrentState == 15)
+        if (owner.CurrentState == (long)PlayerState.eChaining)
             owner.AnimStats.ChainingAnimation();
     }
     public override void Run(UnitBehaviour owner)

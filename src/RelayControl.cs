@@ -91,9 +91,9 @@ public class RelayControl : MonoBehaviour
 				
 				if (Physics.Raycast(pos, Vector3.down,out hit, 10000))
 				{	
-					// Hits on layers 9 and 10 are skipped; SetCollider puts interact items on
-					// layer 10, so no revive spot lands on a coin or trap.
-					if (hit.transform.gameObject.layer == 10 || hit.transform.gameObject.layer == 9)
+					// Hits on the player and npc layers are skipped; SetCollider puts interact items on
+					// the npc layer, so no revive spot lands on a coin or trap.
+					if (hit.transform.gameObject.layer == (int)VLayer.npc || hit.transform.gameObject.layer == (int)VLayer.player)
 					continue;
 					have = true;				
 					revivePos = hit.point + Vector3.up * 0.1f;					
@@ -110,7 +110,7 @@ public class RelayControl : MonoBehaviour
 				Vector3 pos = getDeadPos + new Vector3(0,300,i /2);	
 				if (Physics.Raycast(pos, Vector3.down,out hit, 10000))
 				{	
-					if (hit.transform.gameObject.layer == 10 || hit.transform.gameObject.layer == 9)
+					if (hit.transform.gameObject.layer == (int)VLayer.npc || hit.transform.gameObject.layer == (int)VLayer.player)
 					continue;				
 					have = true;
 					revivePos = hit.point + Vector3.up * 0.1f;					

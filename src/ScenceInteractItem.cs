@@ -193,7 +193,7 @@ public class ScenceInteractItem : MonoBehaviour
 		}
 		
 		// 碰撞体创建后，设置交互物的层		
-		NGUITools.SetLayer(this.gameObject, 10);
+		NGUITools.SetLayer(this.gameObject, (int)VLayer.npc);
 	}
 	
 	public void InteractWith(GameObject go)

@@ -23,7 +23,7 @@ public class TigerMoveControl : MonoBehaviour {
 		}
 		else if(SaveDataManager.TigerMoveType == 1){
 			
-			transform.rotation = new Quaternion(0,0,0,1);
+			transform.rotation = Quaternion.identity;
 			gameObject.GetComponent<PlayerAnimationController>().RunAnimation();
 			
 			Hashtable args = new Hashtable();

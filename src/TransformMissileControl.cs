@@ -35,8 +35,8 @@ public class TransformMissileControl : MonoBehaviour {
 
 	void ProduceMissle(){
 		if(GameFlow.Instance.LocalPlayerObj){
-			// Layer mask for physics layer 10 only.
-			int whatIsEnemy = 1 << 10;
+			// Layer mask for the npc layer (level objects) only.
+			int whatIsEnemy = 1 << (int)VLayer.npc;
 			Collider[] cols = Physics.OverlapSphere(transform.position,radius,whatIsEnemy);
 			int mCount = 0;
 			foreach(Collider col in cols){

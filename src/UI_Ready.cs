@@ -46,8 +46,8 @@ public class UI_Ready : UIBase
             // Reset before every run so the revive counter starts at zero.
             SaveDataManager.FitRobotRivive = 0;
 
-            (GameFlow.Instance.GetState(4) as G_EndlessMode).invincible = false;
-            GameFlow.Instance.SetState(1);
+            (GameFlow.Instance.GetState((long)GameState.EndlessMode) as G_EndlessMode).invincible = false;
+            GameFlow.Instance.SetState((long)GameState.RunReady);
             UIManager.Instance.CloseUI("UI_Coin");
 
             // Counts up to 10 go into numbered events; from the 11th press on, one shared "10+"
