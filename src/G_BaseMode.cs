@@ -54,7 +54,7 @@ public class G_BaseMode : FSMState<GameFlow>
 
     public override void Exit(GameFlow owner)
     {
-        owner.StartCoroutine(OnExitTransition(owner)); ;
+        owner.StartCoroutine(OnExitTransition(owner));
     }
 
     public virtual IEnumerator OnEnterTransition(GameFlow owner)
@@ -450,7 +450,7 @@ public class G_BaseMode : FSMState<GameFlow>
             else
             {
                 // simpleData must parse as a float, or Parse throws. A value of 0 falls back to 4.
-                var _param = float.Parse(item.InnerData.simpleData.ToString());
+                var _param = float.Parse(item.InnerData.simpleData);
                 _param = _param == 0 ? 4 : _param;
                 pb.PawnContorl.MoveDefault(_param);
                 UIManager.UIEventNotify(UIEventType.ShowLogoEffect, "加速前进");

@@ -22,7 +22,7 @@ public class G_BossMode : G_BaseMode
     {
         base.Reset();
         // The boss stage sits 3000 units up, so it stays apart from the normal level.
-        startPos = Vector3.up * 3000; ;
+        startPos = Vector3.up * 3000;
         posOk = false;
         checking = false;
         totalDistance = 0;

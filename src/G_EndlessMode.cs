@@ -391,7 +391,7 @@ public class G_EndlessMode : G_BaseMode
     {
         get
         {
-            return (UnityEngine.Random.value > 0.5f) ? true : false;
+            return UnityEngine.Random.value > 0.5f;
         }
     }
 	

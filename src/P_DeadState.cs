@@ -121,7 +121,7 @@ public class P_DeadState : P_BaseState
         {
             Object.Destroy(owner.transform.gameObject.GetComponent<GhostControl>());
         }
-        PetBehaviour[] pets = (owner.transform.gameObject.GetComponent<PlayerBehaviour>() as PlayerBehaviour).FollowPets;
+        PetBehaviour[] pets = owner.transform.gameObject.GetComponent<PlayerBehaviour>().FollowPets;
         foreach (var pet in pets)
         {
             if (pet == null)

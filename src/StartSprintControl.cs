@@ -14,7 +14,7 @@ public class StartSprintControl : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		if(GameFlow.Instance.LocalPlayerObj) {
-			((GameFlow.Instance.GetState((long)GameState.EndlessMode) as G_EndlessMode)).invincible = true;
+			(GameFlow.Instance.GetState((long)GameState.EndlessMode) as G_EndlessMode).invincible = true;
 			EffectAssetManager.CreateEffect("hudun_01",transform,(o)=>{
 				effectObj = o;
 			});
@@ -49,7 +49,7 @@ public class StartSprintControl : MonoBehaviour {
 		// If the speed would go negative after removing the boost, it is set to 3 instead.
 		if(pb && pb.PawnContorl.moveSpeed < 0)
 			pb.PawnContorl.moveSpeed = 3;
-		((GameFlow.Instance.GetState((long)GameState.EndlessMode) as G_EndlessMode)).invincible = false;
+		(GameFlow.Instance.GetState((long)GameState.EndlessMode) as G_EndlessMode).invincible = false;
 		if(effectObj)
 			GameObject.Destroy(effectObj);
 	}

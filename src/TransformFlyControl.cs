@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using GameCommon;
-using Debuger = Debuger;
 
 /// <summary>
 /// Switches the player to the robot model, flies it along the given points, then restores the

@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameCommon;
-using Debuger = Debuger;
 
 /// <summary>
 /// Auto-missile power-up for existTime seconds: after 1 s it fires every 0.7 s, homing on enemies
@@ -49,7 +48,7 @@ public class TransformMissileControl : MonoBehaviour {
 						if(obj.gameObject.transform.position.z > transform.position.z){
 							AudioController.Instance.Play(SoundID.ROBOT_Launch01);
 							Vector3 _newPosition = new Vector3(transform.position.x, transform.position.y + 0.5f,transform.position.z + 0.6f); 
-							ScenceInteractItem _MissileItem = ((ScenceInteractObjectManager)(ScenceInteractObjectManager.Instance)).CreatItem(InteractItemType.missile,_newPosition);
+							ScenceInteractItem _MissileItem = ScenceInteractObjectManager.Instance.CreatItem(InteractItemType.missile,_newPosition);
 							_MissileItem.gameObject.AddComponent<MissileFlyControl>().FollowMove(obj.gameObject.transform);
 							mCount ++;
 						}
@@ -62,7 +61,7 @@ public class TransformMissileControl : MonoBehaviour {
 				AudioController.Instance.Play(SoundID.ROBOT_Launch01);
 				for(int i = 0; i < 3; i++){
 					Vector3 _newPosition = new Vector3(transform.position.x, transform.position.y + 0.2f + 0.3f * i ,transform.position.z + 0.6f);
-					ScenceInteractItem _MissileItem = ((ScenceInteractObjectManager)(ScenceInteractObjectManager.Instance)).CreatItem(InteractItemType.missile,_newPosition);
+					ScenceInteractItem _MissileItem = ScenceInteractObjectManager.Instance.CreatItem(InteractItemType.missile,_newPosition);
 					_MissileItem.gameObject.AddComponent<MissileFlyControl>().DirectMove();
 				}
 			}

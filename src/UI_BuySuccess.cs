@@ -28,7 +28,6 @@ public class UI_BuySuccess : UIBase
     /// </summary>
     public static void Thinglist(System.Action<bool> callback = null)
     {
-        var a = callback;
     }
     public override void OnClickEventEntry(GameObject clickedObj)
     {

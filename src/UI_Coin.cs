@@ -20,7 +20,6 @@ public class UI_Coin : UIBase {
     public override void OnClickEventEntry(GameObject clickedObj)
     {
         base.OnClickEventEntry(clickedObj);
-        base.OnClickEventEntry(clickedObj);
         UIManager.UIEventNotify(UIEventType.UIChangeRotate, 0);
         if (clickedObj.name == "UI_Menu_CoinBtn+" || clickedObj.name == "UI_Menu_BloodBtn+" || clickedObj.name == "UI_Menu_DiamondBtn+")
         {

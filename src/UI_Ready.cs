@@ -128,12 +128,12 @@ public class UI_Ready : UIBase
             {
                 griditems[i] = NGUITools.AddChild(ProGrid, AssetLoader.Instance.LoadUI("UI_Ready_Pro"));
                 griditems[i].GetComponent<UI_ReadyItems>().ProPrice.text = ItemsAssetManageer.Instance.GetItems()[i].PayNum.ToString();
-                griditems[i].GetComponent<UI_ReadyItems>().ProName.text = ItemsAssetManageer.Instance.GetItems()[i].Name.ToString();
-                griditems[i].GetComponent<UI_ReadyItems>().thisProtype = ItemsAssetManageer.Instance.GetItems()[i].Protype.ToString();
+                griditems[i].GetComponent<UI_ReadyItems>().ProName.text = ItemsAssetManageer.Instance.GetItems()[i].Name;
+                griditems[i].GetComponent<UI_ReadyItems>().thisProtype = ItemsAssetManageer.Instance.GetItems()[i].Protype;
                 griditems[i].GetComponent<UI_ReadyItems>().Spritename.spriteName = griditems[i].GetComponent<UI_ReadyItems>().thisProtype;
                 // The row is named after its item type; UpdataPros and the count labels find the
                 // row by that name.
-                griditems[i].name = ItemsAssetManageer.Instance.GetItems()[i].Protype.ToString();
+                griditems[i].name = ItemsAssetManageer.Instance.GetItems()[i].Protype;
                 if (ItemsAssetManageer.Instance.GetItems()[i].PayType == 1)
                 {
                 }

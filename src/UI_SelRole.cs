@@ -78,9 +78,7 @@ public class UI_SelRole : UIBase
             #region
             float ratio = (float)level / LevlUpper;
             double value = 0;
-            string add = string.Empty;
             CurrentIntervalSlider.value = ratio;
-            CurrentIntervalSlider.GetComponent<UISlider>().value = ratio;
             value = 120 - (level - 1) * 1;
             SaveDataManager.SetRoleIDInterval(1, (float)value);
             CurrentIntervalSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = ((int)value).ToString() + "S";
@@ -93,7 +91,6 @@ public class UI_SelRole : UIBase
                 CurrentIntervalSlider.transform.FindChild("AddLabel").GetComponent<UILabel>().text = "--";
             }
             CurrentDurationSlider.value = ratio;
-            CurrentDurationSlider.GetComponent<UISlider>().value = ratio;
             value = 3 + (level - 1) * 0.2;
             SaveDataManager.SetRoleIDDuration(1, (float)value);
             CurrentDurationSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = value.ToString("G15") + "S";
@@ -106,7 +103,6 @@ public class UI_SelRole : UIBase
                 CurrentDurationSlider.transform.FindChild("AddLabel").GetComponent<UILabel>().text = "--";
             }
             CurrentScoreSlider.value = ratio;
-            CurrentScoreSlider.GetComponent<UISlider>().value = ratio;
             CurrentScoreSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = (5 + (level - 1) * 1) + "%";
             if (level < LevlUpper)
             {
@@ -117,7 +113,6 @@ public class UI_SelRole : UIBase
                 CurrentScoreSlider.transform.FindChild("AddLabel").GetComponent<UILabel>().text = "--";
             }
             CurrentGoldSlider.value = ratio;
-            CurrentGoldSlider.GetComponent<UISlider>().value = ratio;
             CurrentGoldSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = (5 + (level - 1) * 1) + "%";
             if (level < LevlUpper)
             {
@@ -134,9 +129,7 @@ public class UI_SelRole : UIBase
             #region
             float ratio = (float)level / LevlUpper;
             double value = 0;
-            string add = string.Empty;
             CurrentIntervalSlider.value = ratio;
-            CurrentIntervalSlider.GetComponent<UISlider>().value = ratio;
             value = 110 - (level - 1) * 1;
             SaveDataManager.SetRoleIDInterval(2, (float)value);
             CurrentIntervalSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = value.ToString() + "S";
@@ -149,7 +142,6 @@ public class UI_SelRole : UIBase
                 CurrentIntervalSlider.transform.FindChild("AddLabel").GetComponent<UILabel>().text = "--";
             }
             CurrentDurationSlider.value = ratio;
-            CurrentDurationSlider.GetComponent<UISlider>().value = ratio;
             value = 4 + (level - 1) * 0.2;
             SaveDataManager.SetRoleIDDuration(2, (float)value);
             CurrentDurationSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = value.ToString("G15") + "S";
@@ -163,7 +155,6 @@ public class UI_SelRole : UIBase
 
             }
             CurrentScoreSlider.value = ratio;
-            CurrentScoreSlider.GetComponent<UISlider>().value = ratio;
             CurrentScoreSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = (10 + (level - 1) * 1.5) + "%";
             if (level < LevlUpper)
             {
@@ -174,7 +165,6 @@ public class UI_SelRole : UIBase
                 CurrentScoreSlider.transform.FindChild("AddLabel").GetComponent<UILabel>().text = "--";
             }
             CurrentGoldSlider.value = ratio;
-            CurrentGoldSlider.GetComponent<UISlider>().value = ratio;
             CurrentGoldSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = (10 + (level - 1) * 1.5) + "%";
             if (level < LevlUpper)
             {
@@ -192,9 +182,7 @@ public class UI_SelRole : UIBase
             #region
             float ratio = (float)level / LevlUpper;
             double value = 0;
-            string add = string.Empty;
             CurrentIntervalSlider.value = ratio;
-            CurrentIntervalSlider.GetComponent<UISlider>().value = ratio;
             value = 90 - (level - 1) * 1;
             SaveDataManager.SetRoleIDInterval(3, (float)value);
             CurrentIntervalSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = value.ToString() + "S";
@@ -208,7 +196,6 @@ public class UI_SelRole : UIBase
 
             }
             CurrentDurationSlider.value = ratio;
-            CurrentDurationSlider.GetComponent<UISlider>().value = ratio;
             value = 5 + (level - 1) * 0.3;
             SaveDataManager.SetRoleIDDuration(3, (float)value);
             CurrentDurationSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = value.ToString("G15") + "S";
@@ -222,7 +209,6 @@ public class UI_SelRole : UIBase
                 CurrentDurationSlider.transform.FindChild("AddLabel").GetComponent<UILabel>().text = "--";
             }
             CurrentScoreSlider.value = ratio;
-            CurrentScoreSlider.GetComponent<UISlider>().value = ratio;
             CurrentScoreSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = (15 + (level - 1) * 2) + "%";
             if (level < LevlUpper)
             {
@@ -233,7 +219,6 @@ public class UI_SelRole : UIBase
                 CurrentScoreSlider.transform.FindChild("AddLabel").GetComponent<UILabel>().text = "--";
             }
             CurrentGoldSlider.value = ratio;
-            CurrentGoldSlider.GetComponent<UISlider>().value = ratio;
             CurrentGoldSlider.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = (15 + (level - 1) * 2) + "%";
             if (level < LevlUpper)
             {
@@ -766,14 +751,14 @@ public class UI_SelRole : UIBase
         IsCoin = true;
         CurrentLevel.text = RoleAssetmanager.Instance.GetRoleLevel(currid).ToString();
         int LevlUpper = RoleAssetmanager.Instance.GetLevelUpper(currid);
-        LVUpper.text = (LevlUpper).ToString();
+        LVUpper.text = LevlUpper.ToString();
 
-        if (int.Parse(CurrentLevel.text.ToString()) < LevlUpper)
+        if (int.Parse(CurrentLevel.text) < LevlUpper)
         {
            
-            SetRoleLevelUpNumber(currid, int.Parse(CurrentLevel.text.ToString()));
+            SetRoleLevelUpNumber(currid, int.Parse(CurrentLevel.text));
         }
-        else if (int.Parse(CurrentLevel.text.ToString()) >= LevlUpper)
+        else if (int.Parse(CurrentLevel.text) >= LevlUpper)
         {
             IsLevelUp = false;
             RoleLvUpBtn.isEnabled = false;
@@ -794,7 +779,7 @@ public class UI_SelRole : UIBase
             RoleLvUpTpye.gameObject.SetActive(false);
         }
 
-        RoleProShow(currid, int.Parse(CurrentLevel.text.ToString()));
+        RoleProShow(currid, int.Parse(CurrentLevel.text));
         return LevelUpCoinCount;
     }
 
