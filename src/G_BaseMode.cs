@@ -278,14 +278,14 @@ public class G_BaseMode : FSMState<GameFlow>
             if (spritsAni)
                 spritsAni.Play();
 
-            IIParam_Move _item = item.InnerData.GetParam<IIParam_Move>();
-            if (_item != null)
+            IIParam_Move moveParam = item.InnerData.GetParam<IIParam_Move>();
+            if (moveParam != null)
             {
-                (pb.GetState(PlayerBehaviour.State_Jump2) as P_JumpFlyState).jumpTime = _item.costTime;
+                (pb.GetState(PlayerBehaviour.State_Jump2) as P_JumpFlyState).jumpTime = moveParam.costTime;
                 pb.SetState(PlayerBehaviour.State_Jump2);
                 // Follows the item's points, converted to world space, at speed 22, then switches
                 // to falling when the path ends.
-                pb.gameObject.AddComponent<PathMoveControl>().MoveWorldBySpeed(22, Helper.ToWorldPoints(item.transform, Helper.ToUnityVector3List(_item.points)), () =>
+                pb.gameObject.AddComponent<PathMoveControl>().MoveWorldBySpeed(22, Helper.ToWorldPoints(item.transform, Helper.ToUnityVector3List(moveParam.points)), () =>
                     {
                         pb.SetState(PlayerBehaviour.State_Falling);
                     }, false);
@@ -301,10 +301,10 @@ public class G_BaseMode : FSMState<GameFlow>
         {
             // Picking this up turns on stage invincibility, and nothing here turns it off.
             invincible = true;
-            IIParam_Move _item = item.InnerData.GetParam<IIParam_Move>();
-            if (_item != null)
+            IIParam_Move moveParam = item.InnerData.GetParam<IIParam_Move>();
+            if (moveParam != null)
             {
-                pb.gameObject.AddComponent<TransformFlyControl>().MoveInWorldSpace(_item.costTime, Helper.ToWorldPoints(item.transform, Helper.ToUnityVector3List(_item.points)), () =>
+                pb.gameObject.AddComponent<TransformFlyControl>().MoveInWorldSpace(moveParam.costTime, Helper.ToWorldPoints(item.transform, Helper.ToUnityVector3List(moveParam.points)), () =>
                 {
 
                 }, false);
@@ -322,20 +322,20 @@ public class G_BaseMode : FSMState<GameFlow>
         }
         else if (item.InnerData.type == InteractItemType.BlackHole)
         {
-            IIParam_Move _item = item.InnerData.GetParam<IIParam_Move>();
+            IIParam_Move moveParam = item.InnerData.GetParam<IIParam_Move>();
             // Black hole and conveyor only attach a controller if none is present, so overlapping
             // triggers don't stack controllers. The conveyor sound still plays on every touch.
-            if (_item != null && pb.gameObject.GetComponent<BlackHoleControl>() == null)
+            if (moveParam != null && pb.gameObject.GetComponent<BlackHoleControl>() == null)
             {
-                pb.gameObject.AddComponent<BlackHoleControl>().Begin(Helper.ToWorldPoints(item.transform, Helper.ToUnityVector3List(_item.points)));
+                pb.gameObject.AddComponent<BlackHoleControl>().Begin(Helper.ToWorldPoints(item.transform, Helper.ToUnityVector3List(moveParam.points)));
             }
         }
         else if (item.InnerData.type == InteractItemType.Chuansongdai)
         {
-            IIParam_Move _item = item.InnerData.GetParam<IIParam_Move>();
-            if (_item != null && pb.gameObject.GetComponent<ChainControl>() == null)
+            IIParam_Move moveParam = item.InnerData.GetParam<IIParam_Move>();
+            if (moveParam != null && pb.gameObject.GetComponent<ChainControl>() == null)
             {
-                pb.gameObject.AddComponent<ChainControl>().Begin(Helper.ToWorldPoints(item.transform, Helper.ToUnityVector3List(_item.points)));
+                pb.gameObject.AddComponent<ChainControl>().Begin(Helper.ToWorldPoints(item.transform, Helper.ToUnityVector3List(moveParam.points)));
             }
             AudioController.Instance.Play(SoundID.Chain);
         }
@@ -438,21 +438,21 @@ public class G_BaseMode : FSMState<GameFlow>
             // second and then subtracts it. Stacked pickups each undo only their own 12.
             if (pb.CurrentState == PlayerBehaviour.State_TravelFast)
             {
-                var _param = pb.GetState(PlayerBehaviour.State_TravelFast) as P_TravelTimeState;
-                _param.speed += 12;
+                var travelState = pb.GetState(PlayerBehaviour.State_TravelFast) as P_TravelTimeState;
+                travelState.speed += 12;
                 RuntimeGlobalValue.FollowCamera.targetTurboMode = true;
                 CustomerUpdateMono.Instance.SetTimer(1.0f, () =>
                 {
-                    _param.speed -= 12;
+                    travelState.speed -= 12;
                     RuntimeGlobalValue.FollowCamera.targetTurboMode = false;
                 });
             }
             else
             {
                 // simpleData must parse as a float, or Parse throws. A value of 0 falls back to 4.
-                var _param = float.Parse(item.InnerData.simpleData);
-                _param = _param == 0 ? 4 : _param;
-                pb.PawnContorl.MoveDefault(_param);
+                var speed = float.Parse(item.InnerData.simpleData);
+                speed = speed == 0 ? 4 : speed;
+                pb.PawnContorl.MoveDefault(speed);
                 UIManager.UIEventNotify(UIEventType.ShowLogoEffect, "加速前进");
             }
         }

@@ -72,24 +72,24 @@ public class ScenceInteractObjectManager : MonoBehaviour
 			// queued in increasing z order.
 			if (readyQueue.Count != 0) // 追加实例化
 			{
-				ScenceInteractItem items = readyQueue.Peek();
-				if (((items.worldPos.z - this.cachedTransform.position.z) < forwardMax))
+				ScenceInteractItem item = readyQueue.Peek();
+				if (((item.worldPos.z - this.cachedTransform.position.z) < forwardMax))
 				{
 					// DoLoad moves the item from readyQueue to doneQueue, so this queue order must
 					// stay in step with Update.
-					items.DoLoad();
+					item.DoLoad();
 				}					
 			}
 			
 			if (doneQueue.Count != 0) 		
 			{
-				ScenceInteractItem items = doneQueue.Peek();			
+				ScenceInteractItem item = doneQueue.Peek();			
 				// Items already destroyed elsewhere are dropped here so they do not block the
 				// queue.
-				if (items == null)	doneQueue.Dequeue();
-				else if ((this.cachedTransform.position.z - items.worldPos.z) > backMax)
+				if (item == null)	doneQueue.Dequeue();
+				else if ((this.cachedTransform.position.z - item.worldPos.z) > backMax)
 				{		
-					Destroy(items.gameObject);				
+					Destroy(item.gameObject);				
 					doneQueue.Dequeue();
 				}
 			}

@@ -18,8 +18,8 @@ public class TransportControl : MonoBehaviour {
 		if(!string.IsNullOrEmpty(item.InnerData.simpleData)){
 			// ToInt16 throws on non-numeric data, and values of 100 or more always succeed the
 			// roll.
-			int num = System.Convert.ToInt16 (item.InnerData.simpleData);
-			if(Random.Range(0,100) < num){
+			int bossChance = System.Convert.ToInt16 (item.InnerData.simpleData);
+			if(Random.Range(0,100) < bossChance){
 				bossMode = true;
 			}else{
 				// Destroy is deferred, so the rest of Start still runs on the removed portal.

@@ -58,14 +58,14 @@ public class UI_Achieve_Item : UIBase
 				Reward.text = node["reward"];
 				ShowName.text = node["name"];
 				ShowDetails.text = node["details"];
-				string temp = node["isComplete"];
+				string isComplete = node["isComplete"];
 				// An isComplete containing "/" shows progress; one containing "null" shows
 				// finished; any other value shows the claim button.
-				if (temp.Contains("/"))
+				if (isComplete.Contains("/"))
 				 {
-				 	ShowProgress.text = temp;
+				 	ShowProgress.text = isComplete;
 				}
-				else if (temp.Contains("null")){
+				else if (isComplete.Contains("null")){
 					
 					NGUITools.SetActive(Finished.gameObject,true);		
 				}

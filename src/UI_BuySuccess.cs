@@ -5,7 +5,7 @@ public class UI_BuySuccess : UIBase
 {
     public UISprite Thing;
     public UISprite ThisAlta;
-    UIAtlas LinshiAtla;
+    UIAtlas previousAtlas;
     public UILabel ThingNum;
     public GameObject[] ParicalLihua;
     public UISprite receiveText;
@@ -90,11 +90,11 @@ public class UI_BuySuccess : UIBase
                 if (param[0].Length >= 9)
                 {
                     // Names starting with UI_BuyScu come from ThisAlta's atlas. The previous atlas
-                    // is kept in LinshiAtla so other names can switch back to it.
+                    // is kept in previousAtlas so other names can switch back to it.
                     if (param[0].Substring(0, 9) == "UI_BuyScu")
                     {
                         if (Thing.atlas != ThisAlta.atlas)
-                            LinshiAtla = Thing.atlas;
+                            previousAtlas = Thing.atlas;
                         Thing.atlas = ThisAlta.atlas;
 
                         // The sprite changes only if the atlas holds that name; otherwise the
@@ -108,9 +108,9 @@ public class UI_BuySuccess : UIBase
                     }
                     else
                     {
-                        if (LinshiAtla != null)
+                        if (previousAtlas != null)
                         {
-                            Thing.atlas = LinshiAtla;
+                            Thing.atlas = previousAtlas;
                         }
                         if (Thing.atlas.GetSprite(param[0])!=null)
                         {
@@ -120,9 +120,9 @@ public class UI_BuySuccess : UIBase
                 }
                 else
                 {
-                    if (LinshiAtla != null)
+                    if (previousAtlas != null)
                     {
-                        Thing.atlas = LinshiAtla;
+                        Thing.atlas = previousAtlas;
                     }
                     if (Thing.atlas.GetSprite(param[0])!=null)
                     {

@@ -13,7 +13,7 @@ public class UI_Coin : UIBase {
         GetCoinData();
     }
 
-    void OnEvent(UIEventType eventType, object parma) {
+    void OnEvent(UIEventType eventType, object param) {
         GetCoinData();
     }
 

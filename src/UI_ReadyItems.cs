@@ -37,7 +37,7 @@ public class UI_ReadyItems : UIBase
 		UIManager.RegisterUIEventHander(UIEventType.BuyResult, OnEvent);
     }
 
-    void OnEvent(UIEventType eventType, object parma)
+    void OnEvent(UIEventType eventType, object param)
     {
         if (iPay == 0)
         {

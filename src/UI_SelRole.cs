@@ -7,7 +7,7 @@ public class UI_SelRole : UIBase
 {
     private GameObject Role;
     private GameObject player;
-    int Linshi = 1;
+    int selectedRoleID = 1;
     bool IsCoin = true;
     bool IsLevelUp = true;
     public GameObject[] QualityStars;
@@ -38,7 +38,7 @@ public class UI_SelRole : UIBase
     public static int IsUserClothers = 0;
     public bool BtnLevelFlag;
     public UISprite PaytypeSprite;
-    private int coin;
+    private int billingPoint;
 
 
     protected override void Init()
@@ -48,25 +48,25 @@ public class UI_SelRole : UIBase
     }
 
 
-    private void OnEvent(UIEventType eventType, object parma)
+    private void OnEvent(UIEventType eventType, object param)
     {
         if (iPay == 0)
         {
             BtnUnlock.gameObject.active = false;
             BtnUse.gameObject.active = true;
-            if (Linshi == 2)
+            if (selectedRoleID == 2)
             {
                 SaveDataManager.setRoleLevel(2, 1);
             }
-            if (Linshi == 3)
+            if (selectedRoleID == 3)
             {
                 SaveDataManager.setRoleLevel(3, 1);
             }
         }
         else if (iPay == 1)
         {
-            GlobalEvent.NotifySpecial(TaskData.eTaskConditionType.Resurgence, Linshi);
-            RoleAssetmanager.Instance.LevelUp(Linshi);
+            GlobalEvent.NotifySpecial(TaskData.eTaskConditionType.Resurgence, selectedRoleID);
+            RoleAssetmanager.Instance.LevelUp(selectedRoleID);
         }
     }
 
@@ -248,19 +248,19 @@ public class UI_SelRole : UIBase
     }
     public override void OnClickEventEntry(GameObject clickedObj)
     {
-        if (Linshi == 0)
+        if (selectedRoleID == 0)
         {
-            Linshi = SaveDataManager.CurrentRoleID;
+            selectedRoleID = SaveDataManager.CurrentRoleID;
             if (SaveDataManager.CurrentRoleID > 100)
             {
-                Linshi = 1;
+                selectedRoleID = 1;
             }
         }
         if (clickedObj.name == "UI_SelRole_Use")
         {
             UIManager.UIEventNotify(UIEventType.AudioRolePauseBtn, 1);
             UIManager.Instance.CloseUI("UI_SelRole", true);
-            Debuger.Log(Linshi + "临时变量为");
+            Debuger.Log(selectedRoleID + "临时变量为");
             if (SaveDataManager.RoleClothers == 0)
             {
                 IsUserClothers = 0;
@@ -303,7 +303,7 @@ public class UI_SelRole : UIBase
                     IsUserClothers = SaveDataManager.RoleClothers;
                 }
             }
-            SaveDataManager.CurrentRoleID = Linshi;
+            SaveDataManager.CurrentRoleID = selectedRoleID;
 
             Debuger.Log("SaveDataManager.CurrentRoleID ============="+SaveDataManager.CurrentRoleID);
             UIManager.Instance.ShowUI("UI_Menu");
@@ -322,10 +322,10 @@ public class UI_SelRole : UIBase
                 }
             }
             RoleName.spriteName = "UI_SelRole_GraceIcon";
-            Linshi = 1;
+            selectedRoleID = 1;
             ChangeFlag = 0;
             AudioController.Instance.Stop(false);
-            AudioController.Instance.Play(SoundID.Role_Grace_Select, Linshi, false);
+            AudioController.Instance.Play(SoundID.Role_Grace_Select, selectedRoleID, false);
         }
         else if (clickedObj.name == "UI_SelRole_Role2")
         {
@@ -340,10 +340,10 @@ public class UI_SelRole : UIBase
                     roleshow[i].GetComponent<TweenPosition>().PlayReverse();
                 }
             }
-            Linshi = 2;
+            selectedRoleID = 2;
             ChangeFlag = 0;
             AudioController.Instance.Stop(false);
-            AudioController.Instance.Play(SoundID.Role_Grace_Select, Linshi, false);
+            AudioController.Instance.Play(SoundID.Role_Grace_Select, selectedRoleID, false);
 
             if (SaveDataManager.getRoleLevel(2) <= 0)
             {
@@ -370,10 +370,10 @@ public class UI_SelRole : UIBase
                 }
             }
             RoleName.spriteName = "UI_SelRole_AijiIcon";
-            Linshi = 3;
+            selectedRoleID = 3;
             ChangeFlag = 0;
             AudioController.Instance.Stop(false);
-            AudioController.Instance.Play(SoundID.Role_Grace_Select, Linshi, false);
+            AudioController.Instance.Play(SoundID.Role_Grace_Select, selectedRoleID, false);
             if (SaveDataManager.getRoleLevel(3) <= 0)
             {
                 BtnUnlock.gameObject.active = true;
@@ -413,14 +413,14 @@ public class UI_SelRole : UIBase
                     {
                         BtnUnlock.gameObject.active = false;
                         BtnUse.gameObject.active = true;
-                        if (Linshi == 2)
+                        if (selectedRoleID == 2)
                         {
                             SaveDataManager.setRoleLevel(2, 1);
                         }
                     }
                     else
                     {
-                        coin = 3;
+                        billingPoint = 3;
                         JavaCommunication.Instance.Purchase(3, UpdateCoin);
                     }
                 }
@@ -430,11 +430,11 @@ public class UI_SelRole : UIBase
                     {
                         BtnUnlock.gameObject.active = false;
                         BtnUse.gameObject.active = true;
-                        if (Linshi == 3)
+                        if (selectedRoleID == 3)
                         {
                             SaveDataManager.setRoleLevel(3, 1);
                         }
-                        if (Linshi == 2)
+                        if (selectedRoleID == 2)
                         {
                             SaveDataManager.setRoleLevel(2, 1);
                         }
@@ -443,7 +443,7 @@ public class UI_SelRole : UIBase
                     }
                     else
                     {
-                        coin = 7;
+                        billingPoint = 7;
                         JavaCommunication.Instance.Purchase(7, UpdateCoin);
                     }
                 }
@@ -453,9 +453,9 @@ public class UI_SelRole : UIBase
             else if (BtnLevelFlag)
             {
                 BtnLevelFlag = false;
-                int oldLevel = SaveDataManager.getRoleLevel(Linshi);
+                int oldLevel = SaveDataManager.getRoleLevel(selectedRoleID);
                 iPay = 1;
-                if (Linshi == 2)
+                if (selectedRoleID == 2)
                 {
                     if (SaveDataManager.getRoleLevel(2) > 0)
                     {
@@ -463,33 +463,33 @@ public class UI_SelRole : UIBase
                         {
                             if (IsCoin)
                             {
-                                if (GameFlow.Pay(1, GetLevelUpCoin(Linshi), 0))
+                                if (GameFlow.Pay(1, GetLevelUpCoin(selectedRoleID), 0))
                                 {
-                                    RoleAssetmanager.Instance.LevelUp(Linshi);
+                                    RoleAssetmanager.Instance.LevelUp(selectedRoleID);
                                 }
                                 else
                                 {
-                                    coin = 3;
+                                    billingPoint = 3;
                                     JavaCommunication.Instance.Purchase(3, UpdateCoin);
 
                                 }
                             }
                             else
                             {
-                                if (GameFlow.Pay(2, GetLevelUpCoin(Linshi), 0))
+                                if (GameFlow.Pay(2, GetLevelUpCoin(selectedRoleID), 0))
                                 {
-                                    RoleAssetmanager.Instance.LevelUp(Linshi);
+                                    RoleAssetmanager.Instance.LevelUp(selectedRoleID);
                                 }
                                 else
                                 {
-                                    coin = 7;
+                                    billingPoint = 7;
                                     JavaCommunication.Instance.Purchase(7, UpdateCoin);
                                 }
                             }
                         }
                     }
                 }
-                else if (Linshi == 3)//阿基
+                else if (selectedRoleID == 3)//阿基
                 {
                     if (SaveDataManager.getRoleLevel(3) > 0)
                     {
@@ -498,65 +498,65 @@ public class UI_SelRole : UIBase
                         {
                             if (IsCoin)
                             {
-                                if (GameFlow.Pay(1, GetLevelUpCoin(Linshi), 0))
+                                if (GameFlow.Pay(1, GetLevelUpCoin(selectedRoleID), 0))
                                 {
-                                    RoleAssetmanager.Instance.LevelUp(Linshi);
+                                    RoleAssetmanager.Instance.LevelUp(selectedRoleID);
                                 }
                                 else
                                 {
-                                    coin = 3;
+                                    billingPoint = 3;
                                     JavaCommunication.Instance.Purchase(3, UpdateCoin);
                                 }
                             }
                             else
                             {
-                                if (GameFlow.Pay(2, GetLevelUpCoin(Linshi), 0))
+                                if (GameFlow.Pay(2, GetLevelUpCoin(selectedRoleID), 0))
                                 {
-                                    RoleAssetmanager.Instance.LevelUp(Linshi);
+                                    RoleAssetmanager.Instance.LevelUp(selectedRoleID);
                                 }
                                 else
                                 {
-                                    coin = 7;
+                                    billingPoint = 7;
                                     JavaCommunication.Instance.Purchase(7, UpdateCoin);
                                 }
                             }
                         }
                     }
                 }
-                else if (Linshi == 1)
+                else if (selectedRoleID == 1)
                 {
                     if (IsLevelUp)
                     {
                         if (IsCoin)
                         {
 
-                            if (GameFlow.Pay(1, GetLevelUpCoin(Linshi), 0))
+                            if (GameFlow.Pay(1, GetLevelUpCoin(selectedRoleID), 0))
                             {
-                                RoleAssetmanager.Instance.LevelUp(Linshi);
+                                RoleAssetmanager.Instance.LevelUp(selectedRoleID);
                             }
                             else
                             {
-                                coin = 3;
+                                billingPoint = 3;
                                 JavaCommunication.Instance.Purchase(3, UpdateCoin);
                             }
                         }
                         else
                         {
-                            if (GameFlow.Pay(2, GetLevelUpCoin(Linshi), 0))
+                            if (GameFlow.Pay(2, GetLevelUpCoin(selectedRoleID), 0))
                             {
-                                RoleAssetmanager.Instance.LevelUp(Linshi);
+                                RoleAssetmanager.Instance.LevelUp(selectedRoleID);
                             }
                             else
                             {
-                                coin = 7;
+                                billingPoint = 7;
                                 JavaCommunication.Instance.Purchase(7, UpdateCoin);
                             }
                         }
                     }
                 }
                 // The task counts a level-up only once it is paid for.
-                if (SaveDataManager.getRoleLevel(Linshi) > oldLevel)
-                    GlobalEvent.NotifySpecial(TaskData.eTaskConditionType.Resurgence, Linshi);
+                if (SaveDataManager.getRoleLevel(selectedRoleID) > oldLevel)
+                    GlobalEvent.NotifySpecial(TaskData.eTaskConditionType.Resurgence, selectedRoleID);
                 BtnLevelFlag = true;
             }
 
@@ -572,14 +572,14 @@ public class UI_SelRole : UIBase
                 {
                     BtnUnlock.gameObject.active = false;
                     BtnUse.gameObject.active = true;
-                    if (Linshi == 2)
+                    if (selectedRoleID == 2)
                     {
                         SaveDataManager.setRoleLevel(2, 1);
                     }
                 }
                 else
                 {
-                    coin = 3;
+                    billingPoint = 3;
                     JavaCommunication.Instance.Purchase(3, UpdateCoin);
                 }
             }
@@ -589,18 +589,18 @@ public class UI_SelRole : UIBase
                 {
                     BtnUnlock.gameObject.active = false;
                     BtnUse.gameObject.active = true;
-                    if (Linshi == 3)
+                    if (selectedRoleID == 3)
                     {
                         SaveDataManager.setRoleLevel(3, 1);
                     }
-                    if (Linshi == 2)
+                    if (selectedRoleID == 2)
                     {
                         SaveDataManager.setRoleLevel(2, 1);
                     }
                 }
                 else
                 {
-                    coin = 7;
+                    billingPoint = 7;
                     JavaCommunication.Instance.Purchase(7, UpdateCoin);
                 }
             }
@@ -638,27 +638,27 @@ public class UI_SelRole : UIBase
             resetPetAndRole();
             if (ChangeFlag == 0)
             {
-                UI_Menu_PreShow.Instance.ShowRoleID = Linshi;
-                AudioController.Instance.Play(SoundID.Role_Change, Linshi, false);
-                UI_Menu_PreShow.Instance.RoleTransform(Linshi);
+                UI_Menu_PreShow.Instance.ShowRoleID = selectedRoleID;
+                AudioController.Instance.Play(SoundID.Role_Change, selectedRoleID, false);
+                UI_Menu_PreShow.Instance.RoleTransform(selectedRoleID);
                 ChangeFlag = 1;
             }
             else
             {
-                UI_Menu_PreShow.Instance.RoleShow(Linshi);
+                UI_Menu_PreShow.Instance.RoleShow(selectedRoleID);
                 ChangeFlag = 0;
             }
             
         }
 
-        GetLevelUpCoin(Linshi);
+        GetLevelUpCoin(selectedRoleID);
     }
 
     public void resetPetAndRole()
     {
-        int a = SaveDataManager.CurrentChoseButton;
-        int b = SaveDataManager.getPetIDInPos(a);
-        UI_Menu_PreShow.Instance.PetShow(b, a);
+        int pos = SaveDataManager.CurrentChoseButton;
+        int petID = SaveDataManager.getPetIDInPos(pos);
+        UI_Menu_PreShow.Instance.PetShow(petID, pos);
 
         if (GameObject.FindGameObjectWithTag("Effect") != null)
         {
@@ -672,9 +672,9 @@ public class UI_SelRole : UIBase
         UIManager.UIEventNotify(UIEventType.AudioRolePauseBtn, 0);
         UI_Menu_PreShow.Instance.RoleShow(SaveDataManager.CurrentRoleID);
 
-        int a = SaveDataManager.CurrentChoseButton;
-        int b = SaveDataManager.getPetIDInPos(a);
-        UI_Menu_PreShow.Instance.PetShow(b, a);
+        int pos = SaveDataManager.CurrentChoseButton;
+        int petID = SaveDataManager.getPetIDInPos(pos);
+        UI_Menu_PreShow.Instance.PetShow(petID, pos);
         UIManager.UIEventNotify(UIEventType.UIMenuPart, false);
         if (SaveDataManager.CurrentRoleID > 100)
         {
@@ -709,7 +709,7 @@ public class UI_SelRole : UIBase
             {
                 if (SaveDataManager.CurrentRoleID == i)
                 {
-                    Linshi = SaveDataManager.CurrentRoleID;
+                    selectedRoleID = SaveDataManager.CurrentRoleID;
                     roleshow[SaveDataManager.CurrentRoleID - 1].GetComponent<UIToggle>().isChecked = true;
                 }
                 else
@@ -720,7 +720,7 @@ public class UI_SelRole : UIBase
         }
         else
         {
-            Linshi = 1;
+            selectedRoleID = 1;
             roleshow[0].GetComponent<UIToggle>().isChecked = true;
             UI_Menu_PreShow.Instance.RoleShow(1);
         }
@@ -783,7 +783,7 @@ public class UI_SelRole : UIBase
         return LevelUpCoinCount;
     }
 
-    public void SetRoleLevelUpNumber(int petID, int level)
+    public void SetRoleLevelUpNumber(int roleID, int level)
     {
 
         RoleLvUpBtn.isEnabled = true;
@@ -793,7 +793,7 @@ public class UI_SelRole : UIBase
         RoleLvUpSp.gameObject.SetActive(true);
         RoleLvUpTpye.gameObject.SetActive(true);
 
-        switch (petID)
+        switch (roleID)
         {
             case 1:
                 if (level >= 1 && level <= 9)
@@ -919,22 +919,22 @@ public class UI_SelRole : UIBase
     {
         if (result == 0)
         {
-            if (coin == 0)
+            if (billingPoint == 0)
             {
                 SaveDataManager.CoinCount = SaveDataManager.CoinCount + 8000;
                 SaveDataManager.Recharge = SaveDataManager.Recharge + 4;
             }
-            else if (coin == 1)
+            else if (billingPoint == 1)
             {
                 SaveDataManager.CoinCount = SaveDataManager.CoinCount + 20000;
                 SaveDataManager.Recharge = SaveDataManager.Recharge + 6;
             }
-            else if (coin == 2)
+            else if (billingPoint == 2)
             {
                 SaveDataManager.CoinCount = SaveDataManager.CoinCount + 28000;
                 SaveDataManager.Recharge = SaveDataManager.Recharge + 9;
             }
-            else if (coin == 3)
+            else if (billingPoint == 3)
             {
                 SaveDataManager.CoinCount = SaveDataManager.CoinCount + 120000;
                 SaveDataManager.Recharge = SaveDataManager.Recharge + 29;
@@ -943,22 +943,22 @@ public class UI_SelRole : UIBase
                     JavaCommunication.Instance.OnTDEvent("计费点购买情况", "29元金币购买次数", "人物升级不足购买");
                 }
             }
-            else if (coin == 4)
+            else if (billingPoint == 4)
             {
                 SaveDataManager.DiamondCount = SaveDataManager.DiamondCount + 40;
                 SaveDataManager.Recharge = SaveDataManager.Recharge + 4;
             }
-            else if (coin == 5)
+            else if (billingPoint == 5)
             {
                 SaveDataManager.DiamondCount = SaveDataManager.DiamondCount + 80;
                 SaveDataManager.Recharge = SaveDataManager.Recharge + 6;
             }
-            else if (coin == 6)
+            else if (billingPoint == 6)
             {
                 SaveDataManager.DiamondCount = SaveDataManager.DiamondCount + 140;
                 SaveDataManager.Recharge = SaveDataManager.Recharge + 9;
             }
-            else if (coin == 7)
+            else if (billingPoint == 7)
             {
                 SaveDataManager.DiamondCount = SaveDataManager.DiamondCount + 580;
                 SaveDataManager.Recharge = SaveDataManager.Recharge + 29;
@@ -966,11 +966,11 @@ public class UI_SelRole : UIBase
                 {
                     JavaCommunication.Instance.OnTDEvent("计费点购买情况", "29元钻石购买次数", "人物升级不足购买");
                 }
-                else if(Linshi == 2)
+                else if(selectedRoleID == 2)
                 {
                     JavaCommunication.Instance.OnTDEvent("计费点购买情况", "29元钻石购买次数", "人物界面购买智智龟");
                 }
-                else if (Linshi == 3)
+                else if (selectedRoleID == 3)
                 {
                     JavaCommunication.Instance.OnTDEvent("计费点购买情况", "29元钻石购买次数", "人物升级不足购买");
                 }
