@@ -17,9 +17,9 @@ public class FollowCamera_Normal : FollowCameraBase
     /// <summary>
     /// Turns the camera to look along the given heading (degrees about y), as after a wall climb.
     /// </summary>
-    public void SwicthToOtherSide(float pitch)
+    public void SwicthToOtherSide(float yaw)
     {
-        yaw = pitch;
+        this.yaw = yaw;
     }
 
     protected override float FollowY(float current, float target)

@@ -1,14 +1,14 @@
 using UnityEngine;
 public class P_ClimbingWallState : P_BaseState
 {
-    private float pitch;
+    private float yaw;
     public P_ClimbingWallState(long id) :
         base(id)
     {
     }
-    public void SetParam(float p)
+    public void SetParam(float yaw)
     {
-        this.pitch = p;
+        this.yaw = yaw;
     }
     public override void Enter(UnitBehaviour owner)
     {
@@ -17,7 +17,7 @@ public class P_ClimbingWallState : P_BaseState
         owner.PawnContorl.useGravity = false;
         owner.PawnContorl.fallSpeed = -2f;
         owner.JumpingFlag = 0;
-        if (pitch == 180)
+        if (yaw == 180)
         {
             owner.AnimStats.ClimbingAnimation01();
         }
@@ -43,10 +43,10 @@ public class P_ClimbingWallState : P_BaseState
         base.Exit(owner);
         owner.PawnContorl.useGravity = true;
         owner.PawnContorl.movingDir = Vector3.forward;
-        owner.PawnContorl.SetRotation(this.pitch, false);
+        owner.PawnContorl.SetRotation(this.yaw, false);
         if (RuntimeGlobalValue.FollowCamera is FollowCamera_Normal)
         {
-            (RuntimeGlobalValue.FollowCamera as FollowCamera_Normal).SwicthToOtherSide(this.pitch);
+            (RuntimeGlobalValue.FollowCamera as FollowCamera_Normal).SwicthToOtherSide(this.yaw);
         }
         ClimbingWallControl cwc = owner.GetComponent<ClimbingWallControl>();
         if (cwc)

@@ -76,11 +76,11 @@ public class PawnControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Turns the unit to face yaw pitch (degrees); movement follows the facing.
+    /// Turns the unit to face yaw (degrees about y); movement follows the facing.
     /// </summary>
-    public void SetRotation(float pitch, bool smooth)
+    public void SetRotation(float yaw, bool smooth)
     {
-        yaw = pitch;
-        transform.rotation = Quaternion.Euler(new Vector3(0, pitch, 0));
+        this.yaw = yaw;
+        transform.rotation = Quaternion.Euler(new Vector3(0, yaw, 0));
     }
 }

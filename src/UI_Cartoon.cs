@@ -112,7 +112,6 @@ public class UI_Cartoon : UIBase
             currentPic++;
             yield break;
         }
-        GameObject tmp = Cartoons[currentCartoon];
         // Both waits and the sequential steps hold the panel for 2 s per stage, so AlphaFirst and
         // PositionFirst take 4 s.
         if (playType == ePlayType.Both)
